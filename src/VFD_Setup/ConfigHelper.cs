@@ -5,7 +5,7 @@ using System.Management;
 using System.Text;
 namespace VFD_Setup
 {
-    class ConfigHelper
+    static class ConfigHelper
     {
         /**********************************************/
         /*             return Integer                 */
@@ -14,7 +14,7 @@ namespace VFD_Setup
         /* ToInt("23 12fdf4"         return 23124     */
         /* ToInt("FA1.2&63-23@132x") return 126323132 */
         /**********************************************/
-        static public int ToInt(string T)
+        static public int ToInt(this string T)
         {
             int iTemp = 0;
 
@@ -40,7 +40,7 @@ namespace VFD_Setup
         /******************************************/
         /*   return Byte[], F32415 => F3 24 15    */
         /******************************************/
-        static public byte[] ToByteArray(string HexString)
+        static public byte[] ToByteArray(this string HexString)
         {
             HexString = HexString.Replace(" ", "");
             byte[] retval = new byte[HexString.Length / 2];
@@ -83,7 +83,7 @@ namespace VFD_Setup
         /******************************************/
         /*        read the byte to string         */
         /******************************************/
-        static public string ReadByte2Str(byte[] T, bool show = false, int start = 0)
+        static public string ReadByte2Str(this byte[] T, bool show = false, int start = 0)
         {
             string Temp = "";
 
@@ -111,7 +111,7 @@ namespace VFD_Setup
         /******************************************/
         /*    unicode to enlargement unicode      */
         /******************************************/
-        static public string Text2Unicode(string InS)
+        static public string Text2Unicode(this string InS)
         {
             string O = "";
             for (int I = 0; I < InS.Length; I += 4)
@@ -982,7 +982,7 @@ namespace VFD_Setup
             }
         }
 
-        private int[] CBsetting(CSerial serial, byte[] CMD, ref string[] saAdd, bool RDmode, byte stop = 0x0B, string spr = "\r\n")
+        private static int[] CBsetting(CSerial serial, byte[] CMD, ref string[] saAdd, bool RDmode, byte stop = 0x0B, string spr = "\r\n")
         {
             if (!serial.IsOpen)
                 return null;

@@ -148,7 +148,6 @@ namespace VFD_Setup
                         stmISPBIN.Close();
 
                         string modelStr = "";
-                        string vid = "";
                         // 524288 bytes (512 KiB) is the only size treated as an LCM image. Every
                         // other size goes to the baud and firmware probe.
                         if (ISPbuff.Length == 524288) // LCM
@@ -227,7 +226,7 @@ namespace VFD_Setup
                                     // The device restarts after flashing. The 5 s wait gives it
                                     // time before the baud probe reconnects.
                                     System.Threading.Thread.Sleep(5000);
-                                    if (CKBuad_Firmware(false) != -1 && (Firmware_type == 0 && vid != "VID:067B" && vid != "VID:03F0"))
+                                    if (CKBuad_Firmware(false) != -1 && (Firmware_type == 0 && tVID != "VID:067B" && tVID != "VID:03F0"))
                                     {
                                         string msg = "067B@@@2303@@@DORDELIN POS LCM@@@" + modelStr + "@@@0000-0000-0000-0000";
                                         Down_advSet(msg); //set pid to default
@@ -277,7 +276,7 @@ namespace VFD_Setup
                                 if (result && stt == 0)
                                 {
                                     System.Threading.Thread.Sleep(5000);
-                                    if (CKBuad_Firmware(false) != -1 && (Firmware_type == 0 && vid != "VID:067B" && vid != "VID:03F0"))
+                                    if (CKBuad_Firmware(false) != -1 && (Firmware_type == 0 && tVID != "VID:067B" && tVID != "VID:03F0"))
                                     {
                                         string msg = "067B@@@2303@@@DORDELIN POS VFD@@@" + modelStr + "@@@0000-0000-0000-0000";
                                         Down_advSet(msg); //set pid to default
@@ -447,7 +446,7 @@ namespace VFD_Setup
                     }
                     else
                     {
-                        if (!CPcom.Check_return(ConfigHelper.ToByteArray("1D4912"), '_', 1))
+                        if (!CPcom.Check_return(ConfigHelper.ToByteArray("1D4912"), (byte)'_', 1))
                         {
                             er = true;
                             return;

@@ -289,7 +289,7 @@ namespace VFD_Setup
             string Model = comboBox5.SelectedItem.ToString().ToUpper();
             string cmd = "";
             // The code-page select command is sent only when the list has more than one entry.
-            string cmd1 = _sCodePageList.Length > 1 ? "1B74" + encpage : "";
+            string cmd1 = sCodePageList.Length > 1 ? "1B74" + encpage : "";
             if (GB_Codepage.Text == "Codepage")
             {
                 if (Model.Contains("LD220") || Model.Contains("UTC") || Model.Contains("CD5220") || Model.Contains("LOGIC"))
@@ -314,6 +314,10 @@ namespace VFD_Setup
         private void Bt_ReCodepage_Click(object sender, EventArgs e)
         {
             Get_Bt_Click(null, null);
+            CB_Codepage.Items.Clear();
+            CB_Codepage.Items.AddRange(sCodePageList);
+            CB_InterChar.Items.Clear();
+            CB_InterChar.Items.AddRange(sInterCharList);
         }
 
         /// <summary>

@@ -8,6 +8,87 @@ namespace VFD_Setup
 {
     public partial class Form1 : Form
     {
+        #region Fields
+
+        TextBox[] MsgL1, MsgL2;
+        int Firmware_type = 0, codePage = 437, iMsgL = 2, paste = 0, move = 0;
+        bool RDmode, bDownload, GetError, reverseByteOrder, bISPJump, blink, first = true;
+        string otherSet = "", sStatus = "", reMsg1 = "", reMsg2 = "", tVID;
+        string[] sBaudRateList, sScreenModeList, sInterCharList, sCodePageList, sCommandModeList, sStandbyMode;
+        int[] iBaudRateList = { }, iScreenModeList = { }, iInterCharList = { }, iCodePageList = { }, iCommandModeList = { };
+        int[] bAdvSet00 = new int[8], advSupportFlags = new int[8];
+        string[] sADBaudList = { "9600", "19200", "115200" };
+        string[] DevicesModel = { "LD220", "LCM220", "LD960", "LCM960", "LD380", "TD650" };
+
+        // Port entries of a Bluetooth port carry the character with code 7.
+        bool bBluetooth { get { return COMselect_CB.Text.IndexOf((char)7) > -1; } }
+
+        public Form1()
+        {
+            InitializeComponent();
+        }
+
+        void Form1_Load(object sender, EventArgs e)
+        {
+            // The first cell of each line is on the form; the others are made beside it, in rows
+            // of ten.
+            MsgL1 = new TextBox[20];
+            MsgL2 = new TextBox[40];
+            TextBox[][] lines = { MsgL1, MsgL2 };
+            TextBox[] firsts = { MsgL1_01, MsgL2_01 };
+            for (int l = 0; l < lines.Length; l++)
+            {
+                lines[l][0] = firsts[l];
+                for (int i = 1; i < lines[l].Length; i++)
+                {
+                    TextBox cell = new TextBox();
+                    cell.Size = firsts[l].Size;
+                    cell.Location = new System.Drawing.Point(firsts[l].Left + (i % 10) * (firsts[l].Width + 2), firsts[l].Top + (i / 10) * (firsts[l].Height + 4));
+                    cell.Visible = l == 0 || i < 20;
+                    if (l == 0) cell.TextChanged += MsgL1_TextChanged; else cell.TextChanged += MsgL2_TextChanged;
+                    cell.MouseDown += Msg_MouseDown;
+                    firsts[l].Parent.Controls.Add(cell);
+                    lines[l][i] = cell;
+                }
+            }
+
+            Model_CB.Items.AddRange(DevicesModel);
+            Baudselect_CB.Items.AddRange(sADBaudList);
+            Baudselect_CB.SelectedIndex = 0;
+
+            // WMI lists the ports where it can; otherwise the registry's serial ports are listed
+            // in the same "COM7 : name" form.
+            string[] ports = OPOSReg.GetPortName();
+            if (ports.Length == 0)
+            {
+                ports = OPOSReg.GetIDandPort_REG().Split(new string[] { "," }, StringSplitOptions.RemoveEmptyEntries);
+                for (int i = 0; i < ports.Length; i++)
+                {
+                    string com = ports[i].Substring(0, ports[i].IndexOf(':'));
+                    ports[i] = com + " : " + OPOSReg.GetFriendlyName(com);
+                }
+            }
+            COMselect_CB.Items.AddRange(ports);
+            if (COMselect_CB.Items.Count > 0) COMselect_CB.SelectedIndex = 0;
+
+            Model_CB.SelectedIndex = 0;
+            SetDef();
+        }
+
+        /// <summary>
+        /// Enables or disables every button on the form, those on the pages too.
+        /// </summary>
+        void AllEnabled(bool bEnabled, Control parent = null)
+        {
+            foreach (Control c in (parent ?? this).Controls)
+            {
+                if (c is Button) c.Enabled = bEnabled;
+                AllEnabled(bEnabled, c);
+            }
+        }
+
+        #endregion
+
         #region Events
 
         void Get_Bt_Click(object sender, EventArgs e)
