@@ -98,6 +98,8 @@ namespace VFD_Setup
                 // a model field.
                 textBox05.Text = textBox05.Text == "" ? Model_CB.SelectedItem.ToString() : textBox05.Text;
                 StreamWriter SaveFile = new StreamWriter(sfd.FileName);
+                // test2set splits the file on CRLF, so the lines end in CRLF on every platform.
+                SaveFile.NewLine = "\r\n";
                 SaveFile.WriteLine(Firmware_type+","+textBox05.Text + "," + comboBox1.SelectedIndex + "," + comboBox2.SelectedIndex + "," + comboBox3.SelectedIndex + "," + comboBox4.SelectedIndex + "," + comboBox5.SelectedIndex + "," + comboBox6.SelectedIndex + "," + (Scroll_CK1.Checked ? "1," : "0,") + (Scroll_CK2.Checked ? "1" : "0"));
                 SaveFile.WriteLine(Msg01.Text);
                 SaveFile.WriteLine(Msg02.Text);

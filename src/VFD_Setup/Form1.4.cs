@@ -70,7 +70,7 @@ namespace VFD_Setup
                 int barmax = 0;
 
                 // 248*8 = 1984 blocks of 256 bytes, which is 507,904 bytes; the last block written
-                // starts at 0x07FE00 - 1983*256 = 0x004100.
+                // starts at 0x07FE00 - 1983*256 = 0x003F00.
                 FUprogressBar.Maximum = 248*8;
                 FUprogressBar.Minimum = 0;
                 FUprogressBar.Value = 0;

@@ -38,9 +38,10 @@ namespace VirtualDisplay
         [DllImport("libc")] static extern int tcsetattr(int fd, int action, byte[] termios);
         [DllImport("libc")] static extern void cfmakeraw(byte[] termios);
         [DllImport("libc")] static extern int close(int fd);
+        [DllImport("libc")] static extern int open(string path, int flags);
         [DllImport("libc")] static extern int symlink(string target, string path);
 
-        const int O_RDWR = 2, O_NOCTTY = 0x100, POLLIN = 1, POLLHUP = 0x10, TCOFLUSH = 1;
+        const int O_RDWR = 2, O_NOCTTY = 0x100, O_NONBLOCK = 0x800, POLLIN = 1, POLLHUP = 0x10, TCIFLUSH = 0;
 
         #endregion
 
@@ -58,7 +59,8 @@ namespace VirtualDisplay
         public readonly bool[] Scroll = new bool[3];
         public byte AdvState, AdvSupport = 0x0F;
         public byte[] Block;
-        public readonly Dictionary<int, byte[]> Flash = new Dictionary<int, byte[]>();
+        public readonly byte[] Image = new byte[0x80000];
+        public int Units;
         public readonly Dictionary<int, int> TableBlocks = new Dictionary<int, int>();
         public int FontBlocks, BootWords;
         public readonly List<byte> Input = new List<byte>();
@@ -67,7 +69,8 @@ namespace VirtualDisplay
         enum Mode { Normal, LcmLoader, Ld960Loader, Ld220Loader }
         Mode mode = Mode.Normal;
         int master = -1, closes;
-        bool open, stop;
+        string slave;
+        bool portOpen, stop;
         readonly List<byte> pending = new List<byte>();
         Thread thread;
 
@@ -145,7 +148,7 @@ namespace VirtualDisplay
             tcgetattr(master, termios);
             cfmakeraw(termios);
             tcsetattr(master, 0, termios);
-            string slave = Marshal.PtrToStringAnsi(ptsname(master));
+            slave = Marshal.PtrToStringAnsi(ptsname(master));
             File.Delete(Port);
             symlink(slave, Port);
 
@@ -189,7 +192,7 @@ namespace VirtualDisplay
                 int n = (int)read(master, buf, (IntPtr)buf.Length);
                 if (n > 0)
                 {
-                    open = true;
+                    portOpen = true;
                     lock (Input) Input.AddRange(buf.Take(n));
                     pending.AddRange(buf.Take(n));
                     return;
@@ -198,15 +201,17 @@ namespace VirtualDisplay
             if (r > 0 && (fds[0].revents & POLLHUP) != 0)
             {
                 // The program closed the port: what it left unread is dropped, as a driver does.
-                if (open)
+                if (portOpen)
                 {
-                    open = false;
+                    portOpen = false;
                     closes++;
-                    tcflush(master, TCOFLUSH);
+                    int fd = open(slave, O_RDWR | O_NOCTTY | O_NONBLOCK);
+                    tcflush(fd, TCIFLUSH);
+                    close(fd);
                 }
                 Thread.Sleep(ms);
             }
-            else if (r == 0) open = true;
+            else if (r == 0) portOpen = true;
         }
 
         int Next(int timeout)
@@ -215,7 +220,13 @@ namespace VirtualDisplay
             while (pending.Count == 0)
             {
                 if (stop) throw new OperationCanceledException();
-                if (timeout >= 0 && DateTime.Now > until) return -1;
+                if (timeout >= 0 && DateTime.Now > until)
+                {
+                    // One last look, in case this thread was held up past the deadline.
+                    Pump(0);
+                    if (pending.Count == 0) return -1;
+                    break;
+                }
                 Pump(2);
             }
             byte b = pending[0];
@@ -260,7 +271,7 @@ namespace VirtualDisplay
         {
             DateTime until = DateTime.Now.AddMilliseconds(1000);
             while (closes == closesBefore && DateTime.Now < until) Pump(1);
-            while (!open) Pump(2);
+            while (!portOpen) Pump(2);
         }
 
         void Note(string text)
@@ -596,14 +607,14 @@ namespace VirtualDisplay
             {
                 byte[] frame = Take(259, 100, 1000);
                 if (frame == null) return true;
-                Flash[frame[0] << 16 | frame[1] << 8 | frame[2]] = frame.Skip(3).ToArray();
+                Flash(frame[0] << 16 | frame[1] << 8 | frame[2], frame.Skip(3));
                 Send(0xAA);
             }
             else if (b == 0x05)
             {
                 mode = Mode.Normal;
                 Send(0xAA);
-                Note("loader off, " + Flash.Count + " blocks");
+                Note("loader off, " + Units + " blocks");
             }
             return true;
         }
@@ -617,14 +628,20 @@ namespace VirtualDisplay
             if (b != 0x01) return false;
             byte[] frame = Take(518, 100, 1000);
             if (frame == null) return true;
-            Flash[frame[0] * 256] = frame.Skip(4).Take(512).ToArray();
+            Flash(frame[0] * 256, frame.Skip(4).Take(512));
             Send(0xAA);
             if (frame[0] == 0)
             {
                 mode = Mode.Normal;
-                Note("LD220 loader off, " + Flash.Count + " frames");
+                Note("LD220 loader off, " + Units + " frames");
             }
             return true;
+        }
+
+        void Flash(int address, IEnumerable<byte> data)
+        {
+            data.ToArray().CopyTo(Image, address);
+            Units++;
         }
 
         // First stage of the two-stage LD960 update: 1C 3E 03, then words from the top of the image.
@@ -643,11 +660,11 @@ namespace VirtualDisplay
             {
                 byte[] w = Take(4, 500, 1000);
                 if (w == null) return;
-                Flash[0xFFFC - 4 * i] = w.Reverse().ToArray();
+                Flash(0xFFFC - 4 * i, w.Reverse());
                 Send(0xAA);
             }
             byte[] tail = Take(8, 500, 1000);
-            if (tail != null) Flash[0x1BFC] = tail.Reverse().ToArray();
+            if (tail != null) Flash(0x1BFC, tail.Reverse());
             Note("two-stage image done");
         }
 

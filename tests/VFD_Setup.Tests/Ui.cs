@@ -96,7 +96,7 @@ namespace VFD_Setup.Tests
                 {
                     // A file dialog: the file name goes into its name box, then Open or Save.
                     var controls = All(f).ToArray();
-                    controls.OfType<ComboBox>().First(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown).Text = answers.Dequeue();
+                    controls.OfType<ComboBox>().Where(c => c.GetType() == typeof(ComboBox)).OrderBy(c => c.Top).First().Text = answers.Dequeue();
                     controls.OfType<Button>().First(b => b.Text.Replace("&", "") == "Open" || b.Text.Replace("&", "") == "Save").PerformClick();
                 }
             }
@@ -128,7 +128,30 @@ namespace VFD_Setup.Tests
             return type.GetMethod(name, Any).Invoke(target is Type ? null : target, args);
         }
 
-        /// <summary>Clicks a button as a user does; page buttons first select its page.</summary>
+        /// <summary>Pumps the form until cond holds or ms pass; returns cond.</summary>
+        public static bool Until(Func<bool> cond, int ms = 3000)
+        {
+            DateTime until = DateTime.Now.AddMilliseconds(ms);
+            while (!cond() && DateTime.Now < until)
+            {
+                Application.DoEvents();
+                Thread.Sleep(10);
+            }
+            return cond();
+        }
+
+        /// <summary>Whether the display has received these bytes (hex, "1B-40"), waiting for them.</summary>
+        public static bool Received(this Display display, string hex)
+        {
+            return Until(() => { lock (display.Input) return BitConverter.ToString(display.Input.ToArray()).Contains(hex); });
+        }
+
+        public static T[] Cells<T>(this Form1 form, string name)
+        {
+            return form.Get<T[]>(name);
+        }
+
+        /// <summary>Clicks a button as a user does.</summary>
         public static void Press(this Form1 form, string button)
         {
             form.Get<Button>(button).PerformClick();
