@@ -555,12 +555,7 @@ namespace VirtualDisplay
         void Table(int n)
         {
             Note("code-page table " + n.ToString("X2"));
-            if (Firmware == 0)
-            {
-                if (Next(5000) != 0xAA) return;
-                Send(0xAA, 0xAA);
-            }
-            else Send(0xAA);
+            if (!Ready(Firmware == 0)) return;
             TableBlocks[n] = 0;
             while (Take(256) != null)
             {
@@ -569,16 +564,22 @@ namespace VirtualDisplay
             }
         }
 
+        // Ready for blocks: at once, or after the AA that the program sends once it has reopened
+        // the port at 115200.
+        bool Ready(bool handshake)
+        {
+            if (!handshake) Send(0xAA);
+            else if (Next(5000) == 0xAA) Send(0xAA, 0xAA);
+            else return false;
+            return true;
+        }
+
         void Font()
         {
             Note("font");
-            int fw = Identity[0x04].Count(char.IsDigit) > 0 ? int.Parse(new string(Identity[0x04].Where(char.IsDigit).ToArray())) : 0;
-            if (Firmware == 0 || fw > 130000 || fw == 657300)
-            {
-                if (Next(5000) != 0xAA) return;
-                Send(0xAA, 0xAA);
-            }
-            else Send(0xAA);
+            int fw;
+            int.TryParse(new string(Identity[0x04].Where(char.IsDigit).ToArray()), out fw);
+            if (!Ready(Firmware == 0 || fw > 130000 || fw == 657300)) return;
             FontBlocks = 0;
             while (Take(256) != null)
             {
