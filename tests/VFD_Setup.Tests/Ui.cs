@@ -117,11 +117,6 @@ namespace VFD_Setup.Tests
             return (T)type.GetField(name, Any).GetValue(target is Type ? null : target);
         }
 
-        public static void Set(this object target, string name, object value)
-        {
-            target.GetType().GetField(name, Any).SetValue(target, value);
-        }
-
         public static object Call(this object target, string name, params object[] args)
         {
             var type = target as Type ?? target.GetType();
@@ -144,11 +139,6 @@ namespace VFD_Setup.Tests
         public static bool Received(this Display display, string hex)
         {
             return Until(() => { lock (display.Input) return BitConverter.ToString(display.Input.ToArray()).Contains(hex); });
-        }
-
-        public static T[] Cells<T>(this Form1 form, string name)
-        {
-            return form.Get<T[]>(name);
         }
 
         /// <summary>Clicks a button as a user does.</summary>
