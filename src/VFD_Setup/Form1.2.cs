@@ -158,7 +158,7 @@ namespace VFD_Setup
                         {
                             // Line breaks are removed before splitting, so the trailing CRLF
                             // written by WriteLine does not end up inside the last value.
-                            string[] s = ss[i].Replace("\r\n", "").Split(st0, StringSplitOptions.RemoveEmptyEntries);
+                            string[] s = ss[i].Replace("\r\n", "").Split(st0, StringSplitOptions.None);
                             switch (s[0])
                             {
                                 case "0":

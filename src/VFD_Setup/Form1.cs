@@ -414,7 +414,7 @@ namespace VFD_Setup
 
                         #region Read Data to hex string
 
-                        comboBox2.SelectedIndex = sectemp[2];
+                        comboBox1.SelectedIndex = sectemp[2];
                         comboBox4.SelectedIndex = sectemp[4];
                         comboBox5.SelectedIndex = sectemp[6];
                         comboBox6.SelectedIndex = sectemp[7];

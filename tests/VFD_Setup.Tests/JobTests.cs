@@ -142,7 +142,7 @@ namespace VFD_Setup.Tests
                 display.Block[6] = 4;
                 form.Press("Get_Bt");
                 Assert.Equal("LD960", Combo(form, "Model_CB").Text);
-                Assert.Equal(2, Combo(form, "comboBox2").SelectedIndex);
+                Assert.Equal(2, Combo(form, "comboBox1").SelectedIndex);
                 Assert.True(Check(form, "Scroll_CK1").Checked && Check(form, "Scroll_CK2").Checked);
                 Assert.Equal("Katakana(Japan)", Combo(form, "comboBox4").Text);
                 Assert.Equal(2, Combo(form, "comboBox5").SelectedIndex);
@@ -309,6 +309,28 @@ namespace VFD_Setup.Tests
                 Assert.Equal(new[] { "LD220", "EPSON", "UTC/S", "CD5220", "LOGIC" }, Combo(form, "comboBox5").Items.Cast<string>());
                 Assert.Empty(Ui.Shown);
             });
+        }
+
+        [Fact]
+        public void SaveThenLoad_LcmFileWithEmptyLists()
+        {
+            Ui.WithForm((form, display) =>
+            {
+                string file = TempFile(".vfd");
+                form.Press("Get_Bt");
+                Choose(form, "comboBox4", "CP950");
+                Type(form, "Msg02", "Saved text");
+                Ui.Answer(file);
+                form.Press("Save_Bt");
+                Assert.Contains("QAZ0--#----#--", File.ReadAllText(file));
+
+                form.Press("SetDef_Bt");
+                Ui.Answer(file);
+                form.Press("Load_Bt");
+                Assert.StartsWith("CP950", Combo(form, "comboBox4").Text);
+                Assert.Equal("Saved text", Box(form, "Msg02").Text.TrimEnd());
+                Assert.Empty(Ui.Shown);
+            }, firmware: 4);
         }
 
         [Fact]
