@@ -696,6 +696,7 @@ namespace VFD_Setup
 
                 Doing = -1;
                 Result = Result && serial.Check_return(respond, 0xAA, 5);
+                if (!Result) return false;
 
                 byte[] Temp = new byte[262];
                 Temp[0] = 0x01;
@@ -756,7 +757,8 @@ namespace VFD_Setup
                 }
 
                 Doing = -1;
-                Result = serial.Check_return(Check, 0xAA, 1);
+                Result = Result && serial.Check_return(Check, 0xAA, 1);
+                if (!Result) return false;
 
                 byte[] Temp = new byte[262];
                 Temp[0] = 0x01;
@@ -1000,6 +1002,7 @@ namespace VFD_Setup
             saAdd = null;
             GC.Collect();
             saAdd = szData.Split(spa, StringSplitOptions.RemoveEmptyEntries);
+            if (saAdd.Length == 0) return null;
             int[] iArray = new int[saAdd.Length];
             iArray[0] = saAdd.Length > 1 ? Data[1] : Data[0];
 

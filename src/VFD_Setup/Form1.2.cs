@@ -149,8 +149,9 @@ namespace VFD_Setup
                     string[] ss = text.Split(stn, StringSplitOptions.RemoveEmptyEntries);
                     // With only one section there are no option lists, so the combo boxes keep the
                     // items they already have.
-                    if (ss.Length > 1) { text = ss[0]; CBtext = ss[1]; }
+                    if (ss.Length > 1) { text = ss[0]; CBtext = ss[1].Replace("\r\n", ""); }
 
+                    groupBox4.Visible = false;
                     if (ss.Length > 2)
                     {
                         bDownload = true;
@@ -205,7 +206,6 @@ namespace VFD_Setup
                             }
                         }
                     }
-                    else groupBox4.Visible = false;
                 }
                 if (CBtext != "")
                 {
@@ -230,7 +230,7 @@ namespace VFD_Setup
                     comboBox6.Items.AddRange(sStandbyMode);
                 }
                 string[] st2 = new string[] { "\r\n" };
-                string[] sst = text.Split(st2, StringSplitOptions.RemoveEmptyEntries);
+                string[] sst = text.Split(st2, StringSplitOptions.None);
                 // The status line is firmware, model, six combo indices, scroll flag 1, scroll
                 // flag 2, for example "0,LCM220,0,0,0,0,1,0,0,0". ChangeModel runs before the
                 // indices are set, because it may refill the boxes.

@@ -100,7 +100,7 @@ namespace VFD_Setup
                         hexCHK = false;
                 if (hexCHK)
                 {
-                    Msg[i].Text = Msg[i].Text.PadRight(iMsgL);
+                    Msg[i].Text = Msg[i].Text.PadLeft(iMsgL, '0');
                 }
                 else
                     Msg[i].Text = iMsgL == 2 ? "20" : "0020";
@@ -326,7 +326,7 @@ namespace VFD_Setup
             {
                 AllEnabled(false);
 
-                // Slot 0 holds the base code page, and slots 1 to 4 hold the 950, 936, 932 and 949
+                // Slot 0 holds the base code page, and slots 1 to 4 hold the 950, 936, 949 and 932
                 // tables. An empty slot uses the built-in resource.
                 string[] path = new string[5] { "", "", "", "", "" };
                 if (Directory.Exists(Application.StartupPath + "\\Codepage") ||
@@ -356,9 +356,9 @@ namespace VFD_Setup
                                 else if (files[i].Contains("936"))
                                     path[2] = files[i];
                                 else if (files[i].Contains("932"))
-                                    path[3] = files[i];
-                                else if (files[i].Contains("949"))
                                     path[4] = files[i];
+                                else if (files[i].Contains("949"))
+                                    path[3] = files[i];
                             }
                         }
                         else
@@ -470,7 +470,7 @@ namespace VFD_Setup
                         if (CPcom.ReadByte(1, 1000)[0] != 0xAA)
                         {
                             er = true;
-                            break;
+                            return;
                         }
                         FUprogressBar.Value += 1;
                         // Integer division, so the percentage only moves in whole steps.

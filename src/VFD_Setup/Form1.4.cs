@@ -51,8 +51,9 @@ namespace VFD_Setup
                 if (!ok) 
                     return false;
                 label10.Text = "Status : Erasing";
-                // The erase result is stored in ok, but the block loop runs whatever it holds.
-                ok = ok && mySerial.Check_return(cmdLCM960Erase, 0xAA, 5);
+                // Without five 0xAA bytes for the erase, no block is written.
+                if (!mySerial.Check_return(cmdLCM960Erase, 0xAA, 5))
+                    return false;
 
                 // Each frame is 262 bytes: a 3-byte command (01 55 AA), a 3-byte address, then 256
                 // data bytes.
@@ -80,7 +81,7 @@ namespace VFD_Setup
                     // In RDmode, from the fourth block on, blocks that are all zero are skipped.
                     // The first three blocks are always copied with code left at 1, so they are
                     // always sent.
-                    if (RDmode && RDcount < 3)
+                    if (RDmode && RDcount >= 3)
                     {
                         code = 0;
                         for (int j = 0; j < 256; j++)
@@ -501,7 +502,7 @@ namespace VFD_Setup
                         Encoding encp;
                         try
                         {
-                            if (codePage == 0) codePage = 437;
+                            if (CodeP == 0) CodeP = 437;
                             encp = Encoding.GetEncoding(CodeP);
                         }
                         catch { CodeP = 437; }

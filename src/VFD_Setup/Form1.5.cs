@@ -89,7 +89,7 @@ namespace VFD_Setup
                 RegistryKey OpenKey = Registry.LocalMachine.OpenSubKey(Reg_SubKey, true);
                 if (OpenKey == null)
                 {
-                    Registry.LocalMachine.CreateSubKey(Reg_SubKey);
+                    Registry.LocalMachine.CreateSubKey(Reg_SubKey).Close();
                     OpenKey = Registry.LocalMachine.OpenSubKey(Reg_SubKey, true);
                 }
                 if (OpenKey != null)
@@ -120,7 +120,7 @@ namespace VFD_Setup
                 RegistryKey OpenKey = Registry.LocalMachine.OpenSubKey(Reg_SubKey, true);
                 if (OpenKey == null)
                 {
-                    Registry.LocalMachine.CreateSubKey(Reg_SubKey);
+                    Registry.LocalMachine.CreateSubKey(Reg_SubKey).Close();
                     OpenKey = Registry.LocalMachine.OpenSubKey(Reg_SubKey, true);
                 }
                 if (OpenKey != null)
@@ -229,7 +229,10 @@ namespace VFD_Setup
                     {
                         String item = (String)sk.GetValue(value[i]);
                         if (item == Port)
+                        {
+                            sk.Close();
                             return Convert.ToInt32(item.Substring(3));
+                        }
                     }
                     sk.Close();
                     sk = null;
@@ -550,7 +553,10 @@ namespace VFD_Setup
                                 if (sk != null)
                                 {
                                     if (Port == (String)sk.GetValue("PortName"))
+                                    {
+                                        sk.Close();
                                         return key;
+                                    }
                                     sk.Close();
                                 }
                                 else
@@ -614,6 +620,7 @@ namespace VFD_Setup
                                         // key name contains "PID".
                                         if(strSubKey== "SYSTEM\\CurrentControlSet\\Enum\\BTHENUM")
                                             Name = (key.Contains("PID")? "*" : "") + Name + (char)7 ;
+                                        sk.Close();
                                         return Name;
                                     }
                                     sk.Close();
@@ -1011,7 +1018,7 @@ namespace VFD_Setup
         {
             byte[] recv = {0};
             Send(CMD);
-            Read( ref recv, 0, 1);
+            Read( ref recv, 1);
             if (recv[0] != bReturn)
             {
                 return false;

@@ -911,11 +911,10 @@ namespace VFD_Setup
             }
             else
             {
-                // Defaults are applied only after the port and firmware check succeeds. On failure
-                // the controls stay disabled.
+                // Defaults are applied only after the port and firmware check succeeds.
                 SetDef();
-                AllEnabled(true);
             }
+            AllEnabled(true);
         }
 
         #endregion

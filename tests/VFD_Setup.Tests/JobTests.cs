@@ -308,6 +308,17 @@ namespace VFD_Setup.Tests
                 Assert.Equal("Saved text", Box(form, "Msg01").Text.TrimEnd());
                 Assert.Equal(new[] { "LD220", "EPSON", "UTC/S", "CD5220", "LOGIC" }, Combo(form, "comboBox5").Items.Cast<string>());
                 Assert.Empty(Ui.Shown);
+
+                // An empty first message keeps its line.
+                file = TempFile(".vfd");
+                Box(form, "Msg01").Text = "";
+                Ui.Answer(file);
+                form.Press("Save_Bt");
+                Ui.Answer(file);
+                form.Press("Load_Bt");
+                Assert.Empty(Ui.Shown);
+                Assert.Equal("", Box(form, "Msg01").Text.Trim());
+                Assert.Equal("HAVE A NICE DAY", Box(form, "Msg02").Text.TrimEnd());
             });
         }
 
@@ -348,6 +359,12 @@ namespace VFD_Setup.Tests
                 form.Get<TextBox[]>("MsgL1")[5].Text = "212223";
                 Assert.Equal("212223", string.Concat(form.Get<TextBox[]>("MsgL1").Skip(5).Take(3).Select(c => c.Text)));
                 Assert.Equal("Jello!\"#", Box(form, "Msg01").Text.TrimEnd());
+
+                // A cell with one digit counts as that byte with a leading zero.
+                form.Get<TextBox[]>("MsgL1")[1].Text = "5";
+                form.Get<TextBox[]>("MsgL1")[0].Text = "4B";
+                Assert.Equal("05", form.Get<TextBox[]>("MsgL1")[1].Text);
+                Assert.Equal("K\u0005llo!\"#", Box(form, "Msg01").Text.TrimEnd());
 
                 Check(form, "Scroll_CK2").Checked = false;
                 Assert.False(form.Get<TextBox[]>("MsgL2")[30].Visible);
@@ -476,6 +493,21 @@ namespace VFD_Setup.Tests
         }
 
         [Fact]
+        public void FirmwareUpdate_LCM960InRdMode_SkipsZeroBlocksAfterTheFirstThree()
+        {
+            Ui.WithForm((form, display) =>
+            {
+                form.Get<TextBox[]>("MsgL1")[0].Text = "MITATOR_Setting";
+                byte[] image = Image(524288);
+                Array.Clear(image, 0x7FE00, 256);
+                Array.Clear(image, 0x7F000, 256);
+                Update(form, image);
+                Assert.Equal(1983, display.Units);
+                Assert.Equal(image.Skip(0x3F00).Take(0x7C000), display.Image.Skip(0x3F00).Take(0x7C000));
+            });
+        }
+
+        [Fact]
         public void FirmwareUpdate_TwoStageLD960_LoadsTheLoaderThenTheImage()
         {
             Ui.WithForm((form, display) =>
@@ -501,6 +533,33 @@ namespace VFD_Setup.Tests
                 Assert.Equal(62, display.TableBlocks[0]);
                 foreach (int table in new[] { 0xF1, 0xF2, 0xF3, 0xF4 }) Assert.Equal(192, display.TableBlocks[table]);
             }, model: "LCM960");
+        }
+
+        [Fact]
+        public void CodePageTables_FilesBesideTheChosenOneGoToTheirTables()
+        {
+            string folder = Path.Combine(Application.StartupPath, "Codepage");
+            Directory.CreateDirectory(folder);
+            try
+            {
+                File.WriteAllBytes(Path.Combine(folder, "Base.LM9CPW"), Enumerable.Repeat((byte)0x11, 108 * 256).ToArray());
+                foreach (int cp in new[] { 950, 936, 949, 932 })
+                    File.WriteAllBytes(Path.Combine(folder, "CP" + cp + ".LM9CPW"), Enumerable.Repeat((byte)(cp - 900), 192 * 256).ToArray());
+                Ui.WithForm((form, display) =>
+                {
+                    form.Press("Get_Bt");
+                    form.Press("Bt_ISP");
+                    Ui.Answer("No", Path.Combine(folder, "Base.LM9CPW"));
+                    form.Press("DownCW_Bt");
+                    Assert.Single(Ui.Shown);
+                    Assert.Equal(108, display.TableBlocks[0]);
+                    Assert.True(display.Received("1C-BD-F1-AA-32-32-32"));
+                    Assert.True(display.Received("1C-BD-F2-AA-24-24-24"));
+                    Assert.True(display.Received("1C-BD-F3-AA-31-31-31"));
+                    Assert.True(display.Received("1C-BD-F4-AA-20-20-20"));
+                }, model: "LCM960");
+            }
+            finally { Directory.Delete(folder, true); }
         }
 
         [Fact]

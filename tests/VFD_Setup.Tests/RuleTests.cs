@@ -84,6 +84,21 @@ namespace VFD_Setup.Tests
         }
 
         [Fact]
+        public void CheckReturn2_ComparesTheOneByteAnswer()
+        {
+            var display = new Display("COM7");
+            display.Start();
+            var serial = new CSerial();
+            try
+            {
+                Assert.True(serial.Open(7, 9600));
+                Assert.True(serial.Check_return2(new byte[] { 0x1D, 0x49, 0xA9, 0xF1, 0x01 }));
+                Assert.False(serial.Check_return2(new byte[] { 0x1D, 0x49, 0xA9, 0xF1, 0x01 }, 0x55));
+            }
+            finally { serial.Close(); display.Stop(); }
+        }
+
+        [Fact]
         public void CBsetting_GivesDeviceValuesAndSelectsTheCurrentOne()
         {
             Ui.WithForm((form, display) =>
@@ -120,13 +135,16 @@ namespace VFD_Setup.Tests
         }
 
         [Fact]
-        public void Read_NoDisplay_SaysComPortError()
+        public void ReadAndDefaults_NoDisplay_SayComPortError()
         {
             Ui.WithForm((form, display) =>
             {
                 display.Stop();
                 form.Press("Get_Bt");
                 Assert.Equal(new[] { "Com port Error\u0001\r\nPlease try again\u0001" }, Ui.Shown);
+                Assert.True(form.Get<Button>("Get_Bt").Enabled);
+                form.Press("SetDef_Bt");
+                Assert.Equal(2, Ui.Shown.Count);
                 Assert.True(form.Get<Button>("Get_Bt").Enabled);
             });
         }
