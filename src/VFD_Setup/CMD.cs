@@ -1,5 +1,3 @@
-
-
 namespace VFD_Setup
 {
     /// <summary>
@@ -86,7 +84,7 @@ namespace VFD_Setup
 
         #region temp
         public static byte[] baud115200;
-        public static byte[] TempCodrpage;
+        public static byte[] TempCodepage;
         public static byte[] TempInterChar;
         public static byte[] T_1C2E;
         public static byte[] T_1C37;
@@ -193,10 +191,10 @@ namespace VFD_Setup
             IspLD9601stcmd = new byte[] { 0x1b,0xEA,(byte)'L', (byte)'A', (byte)'B', (byte)'A', (byte)'U', (byte)'L', (byte)'A', (byte)'B', (byte)'A', (byte)'U' };
 
 
-            // These short sequences sit outside the 0x1D, 'I' family; TempCodrpage and
+            // These short sequences sit outside the 0x1D, 'I' family; TempCodepage and
             // TempInterChar each end in a zero byte after their two-byte prefix.
             baud115200 = new byte[] { 0x1c, 0x3e, 0x03 };
-            TempCodrpage = new byte[] { 0x1B, (byte)'t', 0x00 };
+            TempCodepage = new byte[] { 0x1B, (byte)'t', 0x00 };
             TempInterChar= new byte[] { 0x1B, (byte)'R', 0 };
             T_1C2E = new byte[] { 0x1C, (byte)'.' };
             T_1C37 = new byte[] { 0x1C, (byte)'7' };

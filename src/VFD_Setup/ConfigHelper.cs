@@ -428,7 +428,7 @@ namespace VFD_Setup
         /******************************************/
         /*      Code table index to name          */
         /******************************************/
-        static public string Country2str(int CP)
+        static public string CodeTable2Str(int CP)
        {
            switch(CP)
            {
@@ -662,7 +662,7 @@ namespace VFD_Setup
             return PropIndex.ToString();
         }
 
-        static public bool UpdateLCM960(byte[] Bin, CSerial serial, int iPort, int iBund, ref int Doing)
+        static public bool UpdateLCM960(byte[] Bin, CSerial serial, int iPort, int iBaud, ref int Doing)
         {
             byte[] Check = { 0x02, 0x55, 0xAA };
 
@@ -680,7 +680,7 @@ namespace VFD_Setup
                 if (!serial.Check_return(Check, 0xAA, 1))
                 {
                     serial.Close();
-                    serial.Open(iPort, iBund);
+                    serial.Open(iPort, iBaud);
                     serial.SendData(ToByteArray("00000000"), false); //reset univelsal port
                     serial.ClearComPortBuff();
                     if ((Result = serial.Check_return(IG2, 0xAA, 1)) == true)
@@ -733,7 +733,7 @@ namespace VFD_Setup
             }
         }
 
-        static public bool UpdateLD960(byte[] Bin, CSerial serial, int iPort, int iBund, ref int Doing)
+        static public bool UpdateLD960(byte[] Bin, CSerial serial, int iPort, int iBaud, ref int Doing)
         {
             byte[] Check = { 0x00, 0x55, 0xAA };
 
@@ -746,7 +746,7 @@ namespace VFD_Setup
             {
                 Doing = -2;
                 bool Result = true;
-                if (!serial.Open(iPort, iBund)) return false;
+                if (!serial.Open(iPort, iBaud)) return false;
                 serial.ClearComPortBuff();
 
                 if (!serial.Check_return(respond, 0xAA, 1))
@@ -795,7 +795,7 @@ namespace VFD_Setup
             }
         }
 
-        static public bool UpdateLD220(byte[] Bin, CSerial serial, int iPort, int iBund, ref int Doing)
+        static public bool UpdateLD220(byte[] Bin, CSerial serial, int iPort, int iBaud, ref int Doing)
         {
             byte[] CheckNeed = { 0x1B, 0xCC, 0xDD, 0x4C, 0x41, 0x42, 0x41, 0x55, 0x4C, 0x41, 0x42, 0x41, 0x55, 0x05, 0x06, 0x07, 0x08 };
 
@@ -811,7 +811,7 @@ namespace VFD_Setup
                 if (Buff[0] != 0x55)
                 {
                     serial.Close();
-                    if (!serial.Open(iPort, iBund)) return false;
+                    if (!serial.Open(iPort, iBaud)) return false;
                     if (!serial.Check_return(CheckNeed, 0x09, 1)) return false;
 
                     serial.SendData(ToByteArray("AA"), false); //reset univelsal port
@@ -870,13 +870,13 @@ namespace VFD_Setup
             }
         }
 
-        static public int CKBuad_Firmware(string sCom, string[] sABund, ref int iBund, ref string[] sASetting)
+        static public int CKBaud_Firmware(string sCom, string[] sABaud, ref int iBaud, ref string[] sASetting)
         {
             CSerial Serial = new CSerial();
             int iResult = 0;
             try
             {
-                Serial.Open(ToInt(sCom), ToInt(sABund[iBund]));
+                Serial.Open(ToInt(sCom), ToInt(sABaud[iBaud]));
                 Serial.ClearComPortBuff();
 
                 if (sASetting.Length < 6)
@@ -893,17 +893,17 @@ namespace VFD_Setup
                 else
                 {
                     Serial.Close();
-                    int OldBund = iBund;
+                    int OldBaud = iBaud;
                     for (int I = 0; I < 3; I++)
                     {
-                        if (I != OldBund)
+                        if (I != OldBaud)
                         {
-                            Serial.Open(ToInt(sCom), ToInt(sABund[I]));
+                            Serial.Open(ToInt(sCom), ToInt(sABaud[I]));
                             Serial.SendData(CMD.GetVID, false);
                             if (Serial.CheckComPortBuffSize(1, 300))
                             {
                                 sASetting[0] = ReadByte2Str(Serial.TransferComplete(0x00, 999));
-                                iBund = I;
+                                iBaud = I;
                                 break;
                             }
                             Serial.Close();

@@ -524,7 +524,7 @@ namespace VFD_Setup
             Record_TX.Text = "";
         }
 
-        private void textBox10_KeyDown(object sender, KeyEventArgs e)
+        private void TX_CMD_KeyDown(object sender, KeyEventArgs e)
         {
             if (e.KeyValue == 13)
             {
@@ -536,7 +536,7 @@ namespace VFD_Setup
             }
         }
 
-        private void textBox10_DoubleClick(object sender, EventArgs e)
+        private void TX_CMD_DoubleClick(object sender, EventArgs e)
         {
             TX_CMD.SelectAll();
         }
@@ -606,7 +606,7 @@ namespace VFD_Setup
             textBox08.Text = "0000-0000-0000-0000";
         }
 
-        bool Down_advSet(string sSeting)
+        bool Down_advSet(string sSetting)
         {
             // The order here must match the fields built in button2_Click: VID, PID, description,
             // device name, serial.
@@ -616,7 +616,7 @@ namespace VFD_Setup
             try
             {
                 string[] sp = { "@@@" };
-                var data = sSeting.Split(sp, StringSplitOptions.None);
+                var data = sSetting.Split(sp, StringSplitOptions.None);
                 string COM = COMselect_CB.Text.Substring(0, COMselect_CB.Text.IndexOf(' '));
                 if (!mySerial.Open((int)ConfigHelper.ToInt(COM), (int)ConfigHelper.ToInt(Baudselect_CB.Text)))
                     return false;

@@ -1051,7 +1051,7 @@ namespace VFD_Setup
             this.textBox05.Name = "textBox05";
             this.textBox05.Size = new System.Drawing.Size(300, 22);
             this.textBox05.TabIndex = 12;
-            this.textBox05.TextChanged += new System.EventHandler(this.textBox5_TextChanged);
+            this.textBox05.TextChanged += new System.EventHandler(this.textBox05_TextChanged);
             // 
             // checkBox05
             // 
@@ -1244,8 +1244,8 @@ namespace VFD_Setup
             this.TX_CMD.Name = "TX_CMD";
             this.TX_CMD.Size = new System.Drawing.Size(420, 22);
             this.TX_CMD.TabIndex = 0;
-            this.TX_CMD.KeyDown += new System.Windows.Forms.KeyEventHandler(this.textBox10_KeyDown);
-            this.TX_CMD.DoubleClick += new System.EventHandler(this.textBox10_DoubleClick);
+            this.TX_CMD.KeyDown += new System.Windows.Forms.KeyEventHandler(this.TX_CMD_KeyDown);
+            this.TX_CMD.DoubleClick += new System.EventHandler(this.TX_CMD_DoubleClick);
             // 
             // SendCmd_Bt
             // 

@@ -65,15 +65,15 @@ namespace VFD_Setup
                 tmps2 = model + ",0,0,0,0,1,0,1,1\r\n*** VFD DISPLAY  ***\r\n**HAVE A NICE DAY AND THANK YOU**       ";
             }
             // The leading firmware number gives the default line the same layout as a saved status
-            // line, so test2set can parse both.
+            // line, so Text2Set can parse both.
             tmps2 = Firmware_type.ToString()+","+tmps2;
 
             if (Firmware_type == 0) tmps += "--#--No Stand-by Status--^--1 minute--^--5 minutes--^--10 minutes--^--15 minutes--^--20 minutes--^--25 minutes--^--30 minutes--^--35 minutes--^--40 minutes--^--45 minutes";
             else if (Firmware_type == 4) tmps += "--#--None--^--5 Second--^--10 Second--^--20 Second--^--30 Second--^--45 Second--^--1 minute--^--2 minutes--^--10 minutes--^--15 minutes--^--20 minutes--^--25 minutes--^--30 minutes--^--35 minutes--^--40 minutes--^--45 minutes";
             else tmps += "--#--No Stand-by Status--^--1 minute--^--2 minutes--^--3 minutes--^--4 minutes--^--5 minutes--^--6 minutes--^--7 minutes--^--8 minutes--^--9 minutes--^--10 minutes";
-            test2set(tmps2, tmps);
+            Text2Set(tmps2, tmps);
         }
-        private void textBox5_TextChanged(object sender, EventArgs e)//Model change
+        private void textBox05_TextChanged(object sender, EventArgs e)//Model change
         {
             string tmps = textBox05.Text;
             ChangeModel(tmps);
@@ -98,7 +98,7 @@ namespace VFD_Setup
                 // a model field.
                 textBox05.Text = textBox05.Text == "" ? Model_CB.SelectedItem.ToString() : textBox05.Text;
                 StreamWriter SaveFile = new StreamWriter(sfd.FileName);
-                // test2set splits the file on CRLF, so the lines end in CRLF on every platform.
+                // Text2Set splits the file on CRLF, so the lines end in CRLF on every platform.
                 SaveFile.NewLine = "\r\n";
                 SaveFile.WriteLine(Firmware_type+","+textBox05.Text + "," + comboBox1.SelectedIndex + "," + comboBox2.SelectedIndex + "," + comboBox3.SelectedIndex + "," + comboBox4.SelectedIndex + "," + comboBox5.SelectedIndex + "," + comboBox6.SelectedIndex + "," + (Scroll_CK1.Checked ? "1," : "0,") + (Scroll_CK2.Checked ? "1" : "0"));
                 SaveFile.WriteLine(Msg01.Text);
@@ -130,11 +130,11 @@ namespace VFD_Setup
                 // half-loaded values.
                 AllEnabled(false);
                 bDownload = false;
-                if (!test2set(File.ReadAllText(sfd.FileName))) MessageBox.Show("File Error\u0001");
+                if (!Text2Set(File.ReadAllText(sfd.FileName))) MessageBox.Show("File Error\u0001");
                 AllEnabled(true);
             }
         }
-        private bool test2set(string text, string CBtext = "")
+        private bool Text2Set(string text, string CBtext = "")
         {
             try
             {
@@ -213,7 +213,7 @@ namespace VFD_Setup
                     comboBox1.Items.Clear(); comboBox2.Items.Clear(); comboBox3.Items.Clear();
                     comboBox4.Items.Clear(); comboBox5.Items.Clear(); comboBox6.Items.Clear();
                     // All six lists must exist in order: baud, screen mode, country, code page,
-                    // command mode, standby. A missing section throws, and test2set then returns
+                    // command mode, standby. A missing section throws, and Text2Set then returns
                     // false.
                     sBaudRateList = sScreenModeList = sInterCharList = sCodePageList = sCommandModeList = sStandbyMode = null;
                     sBaudRateList = sb[0].Split(st1, StringSplitOptions.RemoveEmptyEntries);
@@ -266,7 +266,7 @@ namespace VFD_Setup
             }
             return true;
         }
-        private int CKBuad_Firmware(bool bShow = true)
+        private int CKBaud_Firmware(bool bShow = true)
         {
             // The port entry must contain a space. The text before it is the port name, and
             // without a space Substring throws.
@@ -274,7 +274,7 @@ namespace VFD_Setup
             string[] u = new string[] { "", "", "", "", "", "" };
             TextBox[] tBox = new TextBox[] { textBox01, textBox02, textBox03, textBox04, textBox05, textBox06, textBox07, textBox08 };
             int u02=Baudselect_CB.SelectedIndex;
-            Firmware_type = ConfigHelper.CKBuad_Firmware(tmps, sADBaudList, ref u02, ref u);
+            Firmware_type = ConfigHelper.CKBaud_Firmware(tmps, sADBaudList, ref u02, ref u);
             Baudselect_CB.SelectedIndex = u02;
             if (bShow)
             {

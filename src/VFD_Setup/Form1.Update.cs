@@ -158,7 +158,7 @@ namespace VFD_Setup
                                 ChangeModel("LCM960");
                             }
                         }
-                        else if (CKBuad_Firmware(true) == -1) // POS
+                        else if (CKBaud_Firmware(true) == -1) // POS
                         {
                             if (ISPbuff.Length != 524288 && modelStr == "LCM960")
                             {
@@ -226,7 +226,7 @@ namespace VFD_Setup
                                     // The device restarts after flashing. The 5 s wait gives it
                                     // time before the baud probe reconnects.
                                     System.Threading.Thread.Sleep(5000);
-                                    if (CKBuad_Firmware(false) != -1 && (Firmware_type == 0 && tVID != "VID:067B" && tVID != "VID:03F0"))
+                                    if (CKBaud_Firmware(false) != -1 && (Firmware_type == 0 && tVID != "VID:067B" && tVID != "VID:03F0"))
                                     {
                                         string msg = "067B@@@2303@@@DORDELIN POS LCM@@@" + modelStr + "@@@0000-0000-0000-0000";
                                         Down_advSet(msg); //set pid to default
@@ -276,7 +276,7 @@ namespace VFD_Setup
                                 if (result && stt == 0)
                                 {
                                     System.Threading.Thread.Sleep(5000);
-                                    if (CKBuad_Firmware(false) != -1 && (Firmware_type == 0 && tVID != "VID:067B" && tVID != "VID:03F0"))
+                                    if (CKBaud_Firmware(false) != -1 && (Firmware_type == 0 && tVID != "VID:067B" && tVID != "VID:03F0"))
                                     {
                                         string msg = "067B@@@2303@@@DORDELIN POS VFD@@@" + modelStr + "@@@0000-0000-0000-0000";
                                         Down_advSet(msg); //set pid to default

@@ -125,7 +125,7 @@ namespace VFD_Setup
 
                 AllEnabled(false);
 
-                if (CKBuad_Firmware(true) == -1)
+                if (CKBaud_Firmware(true) == -1)
                 {
                     MessageBox.Show("Com port Error\u0001\r\nPlease try again\u0001");
                     return;
@@ -536,7 +536,7 @@ namespace VFD_Setup
                 AllEnabled(false);
                 Application.DoEvents();
                 if (!RDmode && tabControl1.SelectedIndex > 1) tabControl1.SelectedIndex = 0;
-                if (CKBuad_Firmware(false) == -1)
+                if (CKBaud_Firmware(false) == -1)
                 {
                     MessageBox.Show("Com port Error\u0001\r\nPlease try again\u0001");
                     SuccessLogEvent = false;
@@ -905,7 +905,7 @@ namespace VFD_Setup
         {
             AllEnabled(false);
 
-            if (CKBuad_Firmware(true) == -1)
+            if (CKBaud_Firmware(true) == -1)
             {
                 MessageBox.Show("Com port Error\u0001\r\nPlease try again\u0001");
             }

@@ -1,7 +1,7 @@
 /*
  * VirtualDisplay: a plain stand-in for the customer display, which does not exist here. It is not the
  * maker's firmware: it answers the program's own commands, each answer derived from the code that
- * reads it (Form1*.cs, ConfigHelper.CKBuad_Firmware, CMD), and keeps what the program writes so that
+ * reads it (Form1*.cs, ConfigHelper.CKBaud_Firmware, CMD), and keeps what the program writes so that
  * a read after a download shows the download. It opens a pseudo-terminal, links its slave as COM7
  * (or --port) in the working directory and registers that port in the registry the way a serial
  * driver does. See shared/device-standin.md and the README.

@@ -60,7 +60,7 @@ namespace VFD_Setup.Tests
         [InlineData(3, "_LD220")]
         [InlineData(4, "_LCM960")]
         [InlineData(5, "_LD960")]
-        public void CKBuadFirmware_DecidesTheFamilyFromTheIdentity(int family, string name)
+        public void CKBaudFirmware_DecidesTheFamilyFromTheIdentity(int family, string name)
         {
             var display = new Display("COM7", family);
             display.Start();
@@ -68,7 +68,7 @@ namespace VFD_Setup.Tests
             {
                 int baud = 2;
                 string[] identity = new string[6];
-                Assert.Equal(family, ConfigHelper.CKBuad_Firmware("COM7", new[] { "9600", "19200", "115200" }, ref baud, ref identity));
+                Assert.Equal(family, ConfigHelper.CKBaud_Firmware("COM7", new[] { "9600", "19200", "115200" }, ref baud, ref identity));
                 Assert.Equal("VID:067B", identity[0]);
                 Assert.Equal(name, identity[4]);
             }
@@ -76,11 +76,11 @@ namespace VFD_Setup.Tests
         }
 
         [Fact]
-        public void CKBuadFirmware_NoDisplay()
+        public void CKBaudFirmware_NoDisplay()
         {
             int baud = 0;
             string[] identity = new string[6];
-            Assert.Equal(-1, ConfigHelper.CKBuad_Firmware("COM7", new[] { "9600", "19200", "115200" }, ref baud, ref identity));
+            Assert.Equal(-1, ConfigHelper.CKBaud_Firmware("COM7", new[] { "9600", "19200", "115200" }, ref baud, ref identity));
         }
 
         [Fact]
