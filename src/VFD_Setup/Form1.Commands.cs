@@ -26,7 +26,7 @@ namespace VFD_Setup
                 string COM = COMselect_CB.Text.Substring(0, COMselect_CB.Text.IndexOf(' '));
                 label10.Text = "Status : Connecting";
                 bool ok = true;
-                if (!mySerial.Open((int)ConfigHelper.ToInt(COM), 115200))
+                if (!mySerial.Open(ConfigHelper.ToInt(COM), 115200))
                     return false;
                 mySerial.ClearComPortBuff();
                 // If the device does not answer the version query at 115200, the baud-change
@@ -35,12 +35,12 @@ namespace VFD_Setup
                 if (!mySerial.Check_return(cmdLCM960GetVer, 0xAA, 1))
                 {
                     mySerial.Close();
-                    mySerial.Open(0, (int)ConfigHelper.ToInt(Baudselect_CB.Text));
+                    mySerial.Open(0, ConfigHelper.ToInt(Baudselect_CB.Text));
                     // Four zero bytes are sent before the baud-change command, with the input
                     // buffer cleared afterwards, before the reply is checked.
                     mySerial.SendData(ConfigHelper.ToByteArray("00000000"));
                     mySerial.ClearComPortBuff();
-                    if ( ok = mySerial.Check_return(Change960baudrate, (byte)0xAA, 1))
+                    if ( ok = mySerial.Check_return(Change960baudrate, 0xAA, 1))
                     {  // UpdateMode Setup to 115200
                         mySerial.Close();
                         mySerial.Open(0, 115200);
@@ -117,7 +117,7 @@ namespace VFD_Setup
                         // the flash is abandoned without sending the end command.
                         for (int j = 0; ; j++)
                         {
-                            if (mySerial.Check_return(cmd, (byte)0xAA, 1))
+                            if (mySerial.Check_return(cmd, 0xAA, 1))
                             {
                                 break;
                             }
@@ -130,7 +130,7 @@ namespace VFD_Setup
 
                     Application.DoEvents();
                 }
-                return mySerial.Check_return(cmdLCM960end, (byte)0xAA, 1);
+                return mySerial.Check_return(cmdLCM960end, 0xAA, 1);
             }
             catch { return false; }
             finally { mySerial.Close(); }
@@ -178,7 +178,7 @@ namespace VFD_Setup
                 {
                     if (encpage.Contains("KATAKANA"))
                         dwCodePage = 932;
-                    else dwCodePage = (int)ConfigHelper.ToInt(encpage);
+                    else dwCodePage = ConfigHelper.ToInt(encpage);
                     encp = Encoding.GetEncoding(dwCodePage);
                 }
                 catch
@@ -329,23 +329,23 @@ namespace VFD_Setup
         private byte[] Send(string data,int type= 0)
         {
             CSerial mySerial = new CSerial();
-            byte[] @sbyte = new byte[] { 0 };
+            byte[] reply = new byte[] { 0 };
             try
             {
                 AllEnabled(false);
                 string COM = COMselect_CB.Text.Substring(0, COMselect_CB.Text.IndexOf(' '));
-                if (!mySerial.Open((int)ConfigHelper.ToInt(COM), (int)ConfigHelper.ToInt(Baudselect_CB.Text)))
+                if (!mySerial.Open(ConfigHelper.ToInt(COM), ConfigHelper.ToInt(Baudselect_CB.Text)))
                 {
                     if(CK_Repeatmode.Checked)
                         Thread.Sleep(500);
-                    return @sbyte;
+                    return reply;
                 }
                 mySerial.ClearComPortBuff();
                 if (type == 0) mySerial.SendData(ConfigHelper.ToByteArray(data));
                 else if (type == 1)
                 {
                     mySerial.SendData(ConfigHelper.ToByteArray(data));
-                    @sbyte = mySerial.TransferComplete(11, 999);
+                    reply = mySerial.TransferComplete(11, 999);
                 }
                 else if (type == 2)
                 {
@@ -392,7 +392,7 @@ namespace VFD_Setup
                 }
 
 
-                return @sbyte;
+                return reply;
             }
             catch
             {
@@ -403,7 +403,7 @@ namespace VFD_Setup
                 mySerial.Close();
                 AllEnabled(true);
             }
-            return @sbyte;
+            return reply;
         }
 
         private void button4_Click(object sender, EventArgs e)
@@ -498,22 +498,21 @@ namespace VFD_Setup
                     }
                     else
                     {
-                        int CodeP = (int)ConfigHelper.ToInt(Codepage_num.Text);
-                        Encoding encp;
+                        int CodeP = ConfigHelper.ToInt(Codepage_num.Text);
                         try
                         {
                             if (CodeP == 0) CodeP = 437;
-                            encp = Encoding.GetEncoding(CodeP);
+                            Encoding.GetEncoding(CodeP);
                         }
                         catch { CodeP = 437; }
-                        Encoding big51 = Encoding.GetEncoding(CodeP);
-                        string temp = BitConverter.ToString(big51.GetBytes(TX_CMD.Text)).Replace("-", " ");
+                        Encoding encp = Encoding.GetEncoding(CodeP);
+                        string temp = BitConverter.ToString(encp.GetBytes(TX_CMD.Text)).Replace("-", " ");
                         Record_TX.AppendText("Send : " + temp + "\r\n");
                         Record_TX.AppendText("ASCII : " + TX_CMD.Text + "\r\n");
                         Send(temp);
                     }
                     if (CK_Repeatmode.Checked)
-                        System.Threading.Thread.Sleep((int)ConfigHelper.ToInt(RepeatSpeed_num.Text));
+                        System.Threading.Thread.Sleep(ConfigHelper.ToInt(RepeatSpeed_num.Text));
                 }
                 catch { }
             while (CK_Repeatmode.Checked);
@@ -618,7 +617,7 @@ namespace VFD_Setup
                 string[] sp = { "@@@" };
                 var data = sSetting.Split(sp, StringSplitOptions.None);
                 string COM = COMselect_CB.Text.Substring(0, COMselect_CB.Text.IndexOf(' '));
-                if (!mySerial.Open((int)ConfigHelper.ToInt(COM), (int)ConfigHelper.ToInt(Baudselect_CB.Text)))
+                if (!mySerial.Open(ConfigHelper.ToInt(COM), ConfigHelper.ToInt(Baudselect_CB.Text)))
                     return false;
                 mySerial.ClearComPortBuff();
                 if (data[0] != "")
@@ -666,31 +665,31 @@ namespace VFD_Setup
             catch { return false; }
             finally { mySerial.Close(); }
         }
-        private void ChangeModel(string swit)
+        private void ChangeModel(string name)
         {
-            string mod = Model_CB.SelectedItem.ToString();
-            if (swit == "" || swit == mod)
+            string current = Model_CB.SelectedItem.ToString();
+            if (name == "" || name == current)
                 return;
             // Names are matched first through ConfigHelper; after that, "220" and the 900/940/960
             // numbers in the name, or in the COM label, pick a generic LD or LCM model.
-            string swit2 = ConfigHelper.CheckDeviceModel(swit);
-            swit2 = swit2 == "" ? ConfigHelper.ReCheckDeviceModel(swit) : swit2;
-            if (swit2 == mod) return;
-            if (swit2 != "")
-                swit = swit2;
+            string model = ConfigHelper.CheckDeviceModel(name);
+            model = model == "" ? ConfigHelper.ReCheckDeviceModel(name) : model;
+            if (model == current) return;
+            if (model != "")
+                name = model;
             else
-                if (swit.Contains("220"))
-                swit = swit.Contains("LD") ? "LD220" : "LCM220";
+                if (name.Contains("220"))
+                name = name.Contains("LD") ? "LD220" : "LCM220";
             else
                 if (COMselect_CB.SelectedItem.ToString().Contains("220"))
-                swit = COMselect_CB.SelectedItem.ToString().Contains("LD") ? "LD220" : "LCM220";
+                name = COMselect_CB.SelectedItem.ToString().Contains("LD") ? "LD220" : "LCM220";
             else
-                if (swit.Contains("900") || swit.Contains("940") || swit.Contains("960"))
-                swit = swit.Contains("LD") ? "LD960" : "LCM960";
+                if (name.Contains("900") || name.Contains("940") || name.Contains("960"))
+                name = name.Contains("LD") ? "LD960" : "LCM960";
             else
                 return;
             for (int i = 0; i < DevicesModel.Length; i++)
-                if (swit.Contains(DevicesModel[i]))
+                if (name.Contains(DevicesModel[i]))
                 {
                     Model_CB.SelectedIndex = i;
                     return;

@@ -9,7 +9,7 @@ namespace VFD_Setup
     {
         private void SetDef()
         {
-            string tmps = "", tmps2 = "";
+            string CBtext = "", text = "";
             reMsg1 = reMsg2 = "";
             string model = Model_CB.SelectedItem.ToString();
             int i = 0;
@@ -18,72 +18,71 @@ namespace VFD_Setup
             for (; i < MsgL1.Length; i++) MsgL1[i].Text = MsgL1[i].Text.PadLeft(iMsgL, '0');
             for (i = 0; i < MsgL2.Length; i++) MsgL2[i].Text = MsgL2[i].Text.PadLeft(iMsgL, '0');
             // ToUpper only turns "n" into "N", for example "9600,N,8,1". The digits are unchanged.
-            string bStr1 = "9600,n,8,1--^--19200,n,8,1--#--";
-            string bStr2 = "9600,n,8,1--^--19200,n,8,1--^--115200,n,8,1--#--";
+            string sBaudList2 = "9600,n,8,1--^--19200,n,8,1--#--";
+            string sBaudList3 = "9600,n,8,1--^--19200,n,8,1--^--115200,n,8,1--#--";
             if (model == "LCM220")
             {
                 // The option text has six "--#--" sections, and the standby section is appended
                 // further down. A single " " entry is a placeholder.
                 // comboBox3_SelectedIndexChanged uses it to take the code page from the country
                 // instead.
-                if (Firmware_type == 0) tmps += bStr1.ToUpper() + "2x20--#--USA--^--France--^--Germany--^--U.K.--^--Denmark I--^--Sweden--^--Italy--^--Spain I--^--Japan--^--Norway--^--Denmark II--^--Spain II--^--L.A.--^--Korea--^--Slovenia--^--China--^--Vietnam--#--CP437--^--Katakana--^--CP850--^--CP860--^--CP863--^--CP865--^--CP1252--^--CP866--^--CP852--^--CP858--^--CP1253--^--CP1255--^--CP1257--^--CP1258--#--LD220--^--EPSON--^--UTCS--^--UTCE--^--AEDEX--^--ADM788--^--DSP800--^--CD5220--^--EMAX--^--Logic";
-                else tmps += bStr1 + "2x20--#--US ENGLISH(CP437)--^--INT'L ENGLISH(CP1252)--^--BOSNIA(CP852)--^--BULGARIA(CP1252)--^--CROATIAN(CP852)--^--CZECH(CP1252)--^--DANISH(CP1252)--^--DUTCH(CP1252)--^--ESTONIAN(CP1257)--^--FAROESE(CP1252)--^--FINNISH(CP1252)--^--FLEMISH(CP1252)--^--FRENCH(CP1252)--^--FR CANADIAN(CP863)--^--GERMAN(CP1252)--^--GREEK(CP1253)--^--HEBREW(CP1255)--^--HUNGARIAN(CP852)--^--ICELANDIC(CP1252)--^--INDONESIAN(CP1252)--^--IRISH(CP1252)--^--ITALIAN(CP1252)--^--Katakana(Katakana)--^--LATVIAN(CP1257)--^--LITHUANIAN(CP1257)--^--NORDIC(CP865)--^--NORWEGIAN(CP1252)--^--POLISH(CP852)--^--PORTUGUESE(CP1252)--^--ROMANIA(CP852)--^--RUSSIAN(CP866)--^--SLOVENE(CP852)--^--SLOVAK(CP852)--^--SPANISH(CP1252)--^--SWEDISH(CP1252)--^--850+EURO SIGN(CP858)--#-- --#--LD220--^--ULTIMATE--^--UTCS--^--UTCE--^--AEDEX--^--ADM788--^--DSP800--^--CD5220--^--EMAX--^--Logic";
-                tmps2 = "LCM220,0,0,0,0,1,0,0,0\r\n*** LCM DISPLAY  ***\r\n**HAVE A NICE DAY AND THANK YOU**       ";
+                if (Firmware_type == 0) CBtext += sBaudList2.ToUpper() + "2x20--#--USA--^--France--^--Germany--^--U.K.--^--Denmark I--^--Sweden--^--Italy--^--Spain I--^--Japan--^--Norway--^--Denmark II--^--Spain II--^--L.A.--^--Korea--^--Slovenia--^--China--^--Vietnam--#--CP437--^--Katakana--^--CP850--^--CP860--^--CP863--^--CP865--^--CP1252--^--CP866--^--CP852--^--CP858--^--CP1253--^--CP1255--^--CP1257--^--CP1258--#--LD220--^--EPSON--^--UTCS--^--UTCE--^--AEDEX--^--ADM788--^--DSP800--^--CD5220--^--EMAX--^--Logic";
+                else CBtext += sBaudList2 + "2x20--#--US ENGLISH(CP437)--^--INT'L ENGLISH(CP1252)--^--BOSNIA(CP852)--^--BULGARIA(CP1252)--^--CROATIAN(CP852)--^--CZECH(CP1252)--^--DANISH(CP1252)--^--DUTCH(CP1252)--^--ESTONIAN(CP1257)--^--FAROESE(CP1252)--^--FINNISH(CP1252)--^--FLEMISH(CP1252)--^--FRENCH(CP1252)--^--FR CANADIAN(CP863)--^--GERMAN(CP1252)--^--GREEK(CP1253)--^--HEBREW(CP1255)--^--HUNGARIAN(CP852)--^--ICELANDIC(CP1252)--^--INDONESIAN(CP1252)--^--IRISH(CP1252)--^--ITALIAN(CP1252)--^--Katakana(Katakana)--^--LATVIAN(CP1257)--^--LITHUANIAN(CP1257)--^--NORDIC(CP865)--^--NORWEGIAN(CP1252)--^--POLISH(CP852)--^--PORTUGUESE(CP1252)--^--ROMANIA(CP852)--^--RUSSIAN(CP866)--^--SLOVENE(CP852)--^--SLOVAK(CP852)--^--SPANISH(CP1252)--^--SWEDISH(CP1252)--^--850+EURO SIGN(CP858)--#-- --#--LD220--^--ULTIMATE--^--UTCS--^--UTCE--^--AEDEX--^--ADM788--^--DSP800--^--CD5220--^--EMAX--^--Logic";
+                text = "LCM220,0,0,0,0,1,0,0,0\r\n*** LCM DISPLAY  ***\r\n**HAVE A NICE DAY AND THANK YOU**       ";
             }
             else if (model == "LCM960")
             {
                 if (Firmware_type == 0)
                 {
-                    tmps += bStr2.ToUpper() + "2x20--#--USA--^--France--^--Germany--^--U.K.--^--Denmark I--^--Sweden--^--Italy--^--Spain I--^--Japan--^--Norway--^--Denmark II--^--Spain II--^--L.A.--^--Korea--^--Slavonic--^--China--^--Vietnam--^--Arabia--#--CP-437--^--Katakana--^--CP-850--^--CP-860--^--CP-863--^--CP-865--^--CP-851--^--CP-853--^--CP-857--^--CP-737--^--CP-1252--^--CP-866--^--CP-852--^--CP-858--^--CP-874--^--CP-720--^--CP-775--^--CP-855--^--CP-861--^--CP-862--^--CP-864--^--CP-869--^--CP-1250--^--CP-1251--^--CP-1253--^--CP-1254--^--CP-1255--^--CP-1256--^--CP-1257--^--CP-1258--^--CP-950--^--CP-936--^--CP-949--^--CP-932--#--ULTIMATE--^--EPSON--^--UTCS--^--UTCE--^--AEDEX--^--ADM788--^--DSP800--^--CD5220--^--EMAX--^--LOGIC--^--LD540";
-                    tmps2 = model + ",0,0,0,0,0,0,0,0\r\n**  LCM  Display  **\r\n**HAVE A NICE DAY **";
+                    CBtext += sBaudList3.ToUpper() + "2x20--#--USA--^--France--^--Germany--^--U.K.--^--Denmark I--^--Sweden--^--Italy--^--Spain I--^--Japan--^--Norway--^--Denmark II--^--Spain II--^--L.A.--^--Korea--^--Slavonic--^--China--^--Vietnam--^--Arabia--#--CP-437--^--Katakana--^--CP-850--^--CP-860--^--CP-863--^--CP-865--^--CP-851--^--CP-853--^--CP-857--^--CP-737--^--CP-1252--^--CP-866--^--CP-852--^--CP-858--^--CP-874--^--CP-720--^--CP-775--^--CP-855--^--CP-861--^--CP-862--^--CP-864--^--CP-869--^--CP-1250--^--CP-1251--^--CP-1253--^--CP-1254--^--CP-1255--^--CP-1256--^--CP-1257--^--CP-1258--^--CP-950--^--CP-936--^--CP-949--^--CP-932--#--ULTIMATE--^--EPSON--^--UTCS--^--UTCE--^--AEDEX--^--ADM788--^--DSP800--^--CD5220--^--EMAX--^--LOGIC--^--LD540";
+                    text = model + ",0,0,0,0,0,0,0,0\r\n**  LCM  Display  **\r\n**HAVE A NICE DAY **";
                 }
                 else
                 {
-                    tmps += bStr2 + "2x20--#-- --#--CP437(USEnglish)--^--CP1252(Int'lEnglish)--^--CP852(Bosnia)--^--CP1251(Bulgaria)--^--CP852(Croatian)--^--CP1252(Czech)--^--CP1252(Danish)--^--CP1252(Dutch)--^--CP1257(Estonian)--^--CP1252(Faroese)--^--CP1252(Finnish)--^--CP1252(Flemish)--^--CP1252(French)--^--CP863(FrCanadian)--^--CP1252(German)--^--CP1253(Greek)--^--CP1255(Hebrew)--^--CP852(Hungarian)--^--CP1252(Icelandic)--^--CP1252(Indonesian)--^--CP1252(Irish)--^--CP1252(Italian)--^--Katakana(Katakana)--^--CP1257(Latvian)--^--CP1257(Lithuanian)--^--CP865(Nordic)--^--CP1252(Norwegian)--^--CP852(Polish)--^--CP1252(Portuguese)--^--CP852(Romanian)--^--CP866(Russian)--^--CP852(Slovene)--^--CP852(Slovak)--^--CP1252(Spanish)--^--CP1252(Swedish)--^--CP858(850+Eurosign)--^--CP950(Chinese(TC))--^--CP936(Chinese(SC))--^--CP949(Korean)--^--CP932(Japanese)--#--LD540--^--EPSON--^--UTCS--^--UTCE--^--AEDEX--^--ADM788--^--DSP800--^--CD5220--^--EMAX--^--LOGIC--^--ULTIMATE";
-                    tmps2 = model + ",0,0,0,0,10,0,0,0\r\n**  LCM  Display  **\r\n**HAVE A NICE DAY **";
+                    CBtext += sBaudList3 + "2x20--#-- --#--CP437(USEnglish)--^--CP1252(Int'lEnglish)--^--CP852(Bosnia)--^--CP1251(Bulgaria)--^--CP852(Croatian)--^--CP1252(Czech)--^--CP1252(Danish)--^--CP1252(Dutch)--^--CP1257(Estonian)--^--CP1252(Faroese)--^--CP1252(Finnish)--^--CP1252(Flemish)--^--CP1252(French)--^--CP863(FrCanadian)--^--CP1252(German)--^--CP1253(Greek)--^--CP1255(Hebrew)--^--CP852(Hungarian)--^--CP1252(Icelandic)--^--CP1252(Indonesian)--^--CP1252(Irish)--^--CP1252(Italian)--^--Katakana(Katakana)--^--CP1257(Latvian)--^--CP1257(Lithuanian)--^--CP865(Nordic)--^--CP1252(Norwegian)--^--CP852(Polish)--^--CP1252(Portuguese)--^--CP852(Romanian)--^--CP866(Russian)--^--CP852(Slovene)--^--CP852(Slovak)--^--CP1252(Spanish)--^--CP1252(Swedish)--^--CP858(850+Eurosign)--^--CP950(Chinese(TC))--^--CP936(Chinese(SC))--^--CP949(Korean)--^--CP932(Japanese)--#--LD540--^--EPSON--^--UTCS--^--UTCE--^--AEDEX--^--ADM788--^--DSP800--^--CD5220--^--EMAX--^--LOGIC--^--ULTIMATE";
+                    text = model + ",0,0,0,0,10,0,0,0\r\n**  LCM  Display  **\r\n**HAVE A NICE DAY **";
                 }
             }
             else if (model == "LD960")
             {
                 if (Firmware_type == 0)
                 {
-                    tmps += bStr2.ToUpper() + "2x20--#--USA--^--France--^--Germany--^--U.K.--^--Denmark I--^--Sweden--^--Italy--^--Spain I--^--Japan--^--Norway--^--Denmark II--^--Spain II--^--L.A.--^--Korea--^--Slavonic--^--China--^--Vietnam--^--Arabia--#--CP-437--^--Katakana--^--CP-850--^--CP-860--^--CP-863--^--CP-865--^--CP-851--^--CP-853--^--CP-857--^--CP-737--^--CP-1252--^--CP-866--^--CP-852--^--CP-858--^--CP-874--^--CP-720--^--CP-775--^--CP-855--^--CP-861--^--CP-862--^--CP-864--^--CP-869--^--CP-1250--^--CP-1251--^--CP-1253--^--CP-1254--^--CP-1255--^--CP-1256--^--CP-1257--^--CP-1258--^--CP-950--^--CP-936--^--CP-949--^--CP-932--#--LD540--^--EPSON--^--UTC/S--^--UTC/E--^--AEDEX--^--ADM788--^--DSP800--^--CD5220--^--EMAX--^--LOGIC--^--ULTIMATE";
-                    tmps2 = "LD960,0,0,0,0,10,0,1,1\r\n*** VFD DISPLAY  ***\r\n**HAVE A NICE DAY AND THANK YOU**       ";
+                    CBtext += sBaudList3.ToUpper() + "2x20--#--USA--^--France--^--Germany--^--U.K.--^--Denmark I--^--Sweden--^--Italy--^--Spain I--^--Japan--^--Norway--^--Denmark II--^--Spain II--^--L.A.--^--Korea--^--Slavonic--^--China--^--Vietnam--^--Arabia--#--CP-437--^--Katakana--^--CP-850--^--CP-860--^--CP-863--^--CP-865--^--CP-851--^--CP-853--^--CP-857--^--CP-737--^--CP-1252--^--CP-866--^--CP-852--^--CP-858--^--CP-874--^--CP-720--^--CP-775--^--CP-855--^--CP-861--^--CP-862--^--CP-864--^--CP-869--^--CP-1250--^--CP-1251--^--CP-1253--^--CP-1254--^--CP-1255--^--CP-1256--^--CP-1257--^--CP-1258--^--CP-950--^--CP-936--^--CP-949--^--CP-932--#--LD540--^--EPSON--^--UTC/S--^--UTC/E--^--AEDEX--^--ADM788--^--DSP800--^--CD5220--^--EMAX--^--LOGIC--^--ULTIMATE";
+                    text = "LD960,0,0,0,0,10,0,1,1\r\n*** VFD DISPLAY  ***\r\n**HAVE A NICE DAY AND THANK YOU**       ";
                 }
                 else
                 {
-                    tmps += bStr2 + "2x20--^--Graphic--^--1x10--#-- --#--CP437(USEnglish)--^--CP1252(Int'lEnglish)--^--CP852(Bosnia)--^--CP1252(Bulgaria)--^--CP852(Croatian)--^--CP1252(Czech)--^--CP1252(Danish)--^--CP1252(Dutch)--^--CP1257(Estonian)--^--CP1252(Faroese)--^--CP1252(Finnish)--^--CP1252(Flemish)--^--CP1252(French)--^--CP863(FrCanadian)--^--CP1252(German)--^--CP1253(Greek)--^--CP1255(Hebrew)--^--CP852(Hungarian)--^--CP1252(Icelandic)--^--CP1252(Indonesian)--^--CP1252(Irish)--^--CP1252(Italian)--^--katakana(Katakana)--^--CP1257(Latvian)--^--CP1257(Lithuanian)--^--CP865(Nordic)--^--CP1252(Norwegian)--^--CP852(Polish)--^--CP1252(Portuguese)--^--CP852(Romanian)--^--CP866(Russian)--^--CP852(Slovene)--^--CP852(Slovak)--^--CP1252(Spanish)--^--CP1252(Swedish)--^--CP858(850+Eurosign)--#--LD540--^--EPSON--^--UTC/S--^--UTC/E--^--AEDEX--^--ADM788--^--DSP800--^--CD5220--^--EMAX--^--LOGIC--^--ULTIMATE";
-                    tmps2 = "LD960,0,0,0,0,10,0,1,1\r\n*** VFD DISPLAY  ***\r\n**HAVE A NICE DAY AND THANK YOU**       ";
+                    CBtext += sBaudList3 + "2x20--^--Graphic--^--1x10--#-- --#--CP437(USEnglish)--^--CP1252(Int'lEnglish)--^--CP852(Bosnia)--^--CP1252(Bulgaria)--^--CP852(Croatian)--^--CP1252(Czech)--^--CP1252(Danish)--^--CP1252(Dutch)--^--CP1257(Estonian)--^--CP1252(Faroese)--^--CP1252(Finnish)--^--CP1252(Flemish)--^--CP1252(French)--^--CP863(FrCanadian)--^--CP1252(German)--^--CP1253(Greek)--^--CP1255(Hebrew)--^--CP852(Hungarian)--^--CP1252(Icelandic)--^--CP1252(Indonesian)--^--CP1252(Irish)--^--CP1252(Italian)--^--katakana(Katakana)--^--CP1257(Latvian)--^--CP1257(Lithuanian)--^--CP865(Nordic)--^--CP1252(Norwegian)--^--CP852(Polish)--^--CP1252(Portuguese)--^--CP852(Romanian)--^--CP866(Russian)--^--CP852(Slovene)--^--CP852(Slovak)--^--CP1252(Spanish)--^--CP1252(Swedish)--^--CP858(850+Eurosign)--#--LD540--^--EPSON--^--UTC/S--^--UTC/E--^--AEDEX--^--ADM788--^--DSP800--^--CD5220--^--EMAX--^--LOGIC--^--ULTIMATE";
+                    text = "LD960,0,0,0,0,10,0,1,1\r\n*** VFD DISPLAY  ***\r\n**HAVE A NICE DAY AND THANK YOU**       ";
                 }
             }
             else
             {
-                if (Firmware_type == 0) tmps += bStr1.ToUpper() + "2x20--#--USA--^--France--^--Germany--^--U.K.--^--Denmark I--^--Sweden--^--Italy--^--Spain I--^--Japan--^--Norway--^--Denmark II--^--Spain II--^--L.A.--^--Korea--^--Slovenia--^--China--^--Vietnam--#--CP437--^--Katakana--^--CP850--^--CP860--^--CP863--^--CP865--^--CP1252--^--CP866--^--CP852--^--CP858--^--CP1253--^--CP1255--^--CP1257--^--CP1258--#--LD220--^--ULTIMATE--^--UTCS--^--UTCE--^--AEDEX--^--ADM788--^--DSP800--^--CD5220--^--EMAX--^--Logic";
-                else if(Firmware_type ==2) tmps += bStr1 + "2x20--#-- --#--CP437--^--Katakana--^--CP850--^--CP860--^--CP863--^--CP865--^--CP1252--^--CP866--^--CP852--^--CP858--^--CP1253--^--CP1255--^--CP1257--^--CP1258--#--LD220--^--EPSON--^--UTC/S--^--UTC/P--^--AEDEX--^--ADM788--^--DSP800--^--CD5220--^--EMAX--^--LogicControl";
-                else if (Firmware_type == 3) tmps += bStr1 + "2x20--#--US ENGLISH(CP437)--^--INT'L ENGLISH(CP1252)--^--BOSNIA(CP852)--^--BULGARIA(CP1252)--^--CROATIAN(CP852)--^--CZECH(CP1252)--^--DANISH(CP1252)--^--DUTCH(CP1252)--^--ESTONIAN(CP1257)--^--FAROESE(CP1252)--^--FINNISH(CP1252)--^--FLEMISH(CP1252)--^--FRENCH(CP1252)--^--FR CANADIAN(CP863)--^--GERMAN(CP1252)--^--GREEK(CP1253)--^--HEBREW(CP1255)--^--HUNGARIAN(CP852)--^--ICELANDIC(CP1252)--^--INDONESIAN(CP1252)--^--IRISH(CP1252)--^--ITALIAN(CP1252)--^--Katakana(Katakana)--^--LATVIAN(CP1257)--^--LITHUANIAN(CP1257)--^--NORDIC(CP865)--^--NORWEGIAN(CP1252)--^--POLISH(CP852)--^--PORTUGUESE(CP1252)--^--ROMANIA(CP852)--^--RUSSIAN(CP866)--^--SLOVENE(CP852)--^--SLOVAK(CP852)--^--SPANISH(CP1252)--^--SWEDISH(CP1252)--^--850+EURO SIGN(CP858)--#-- --#--LD220--^--EPSON--^--UTC/S--^--UTC/E--^--AEDEX--^--ADM788--^--DSP800--^--CD5220--^--EMAX--^--Logic";
-                else tmps += bStr1 + "2x20--#--USA/Eurpope--^--FRANCE--^--GERMANY--^--U.K--^--DENMARK I--^--SWEDEN--^--ITALY--^--SPAIN--^--JAPAN--^--NORWAY--^--DENMARK II--^--SLAVONIC/RUSSIA--^--RUSSIA--^--GREEK--^--CZECH--^--LATIVAIN--#-- --#--LD220--^--EPSON--^--UTC/S--^--UTC/P--^--AEDEX--^--ADM788--^--DSP800--^--CD5220--^--EMAX--^--LogicControl";
-                tmps2 = model + ",0,0,0,0,1,0,1,1\r\n*** VFD DISPLAY  ***\r\n**HAVE A NICE DAY AND THANK YOU**       ";
+                if (Firmware_type == 0) CBtext += sBaudList2.ToUpper() + "2x20--#--USA--^--France--^--Germany--^--U.K.--^--Denmark I--^--Sweden--^--Italy--^--Spain I--^--Japan--^--Norway--^--Denmark II--^--Spain II--^--L.A.--^--Korea--^--Slovenia--^--China--^--Vietnam--#--CP437--^--Katakana--^--CP850--^--CP860--^--CP863--^--CP865--^--CP1252--^--CP866--^--CP852--^--CP858--^--CP1253--^--CP1255--^--CP1257--^--CP1258--#--LD220--^--ULTIMATE--^--UTCS--^--UTCE--^--AEDEX--^--ADM788--^--DSP800--^--CD5220--^--EMAX--^--Logic";
+                else if(Firmware_type ==2) CBtext += sBaudList2 + "2x20--#-- --#--CP437--^--Katakana--^--CP850--^--CP860--^--CP863--^--CP865--^--CP1252--^--CP866--^--CP852--^--CP858--^--CP1253--^--CP1255--^--CP1257--^--CP1258--#--LD220--^--EPSON--^--UTC/S--^--UTC/P--^--AEDEX--^--ADM788--^--DSP800--^--CD5220--^--EMAX--^--LogicControl";
+                else if (Firmware_type == 3) CBtext += sBaudList2 + "2x20--#--US ENGLISH(CP437)--^--INT'L ENGLISH(CP1252)--^--BOSNIA(CP852)--^--BULGARIA(CP1252)--^--CROATIAN(CP852)--^--CZECH(CP1252)--^--DANISH(CP1252)--^--DUTCH(CP1252)--^--ESTONIAN(CP1257)--^--FAROESE(CP1252)--^--FINNISH(CP1252)--^--FLEMISH(CP1252)--^--FRENCH(CP1252)--^--FR CANADIAN(CP863)--^--GERMAN(CP1252)--^--GREEK(CP1253)--^--HEBREW(CP1255)--^--HUNGARIAN(CP852)--^--ICELANDIC(CP1252)--^--INDONESIAN(CP1252)--^--IRISH(CP1252)--^--ITALIAN(CP1252)--^--Katakana(Katakana)--^--LATVIAN(CP1257)--^--LITHUANIAN(CP1257)--^--NORDIC(CP865)--^--NORWEGIAN(CP1252)--^--POLISH(CP852)--^--PORTUGUESE(CP1252)--^--ROMANIA(CP852)--^--RUSSIAN(CP866)--^--SLOVENE(CP852)--^--SLOVAK(CP852)--^--SPANISH(CP1252)--^--SWEDISH(CP1252)--^--850+EURO SIGN(CP858)--#-- --#--LD220--^--EPSON--^--UTC/S--^--UTC/E--^--AEDEX--^--ADM788--^--DSP800--^--CD5220--^--EMAX--^--Logic";
+                else CBtext += sBaudList2 + "2x20--#--USA/Eurpope--^--FRANCE--^--GERMANY--^--U.K--^--DENMARK I--^--SWEDEN--^--ITALY--^--SPAIN--^--JAPAN--^--NORWAY--^--DENMARK II--^--SLAVONIC/RUSSIA--^--RUSSIA--^--GREEK--^--CZECH--^--LATIVAIN--#-- --#--LD220--^--EPSON--^--UTC/S--^--UTC/P--^--AEDEX--^--ADM788--^--DSP800--^--CD5220--^--EMAX--^--LogicControl";
+                text = model + ",0,0,0,0,1,0,1,1\r\n*** VFD DISPLAY  ***\r\n**HAVE A NICE DAY AND THANK YOU**       ";
             }
             // The leading firmware number gives the default line the same layout as a saved status
             // line, so Text2Set can parse both.
-            tmps2 = Firmware_type.ToString()+","+tmps2;
+            text = Firmware_type.ToString()+","+text;
 
-            if (Firmware_type == 0) tmps += "--#--No Stand-by Status--^--1 minute--^--5 minutes--^--10 minutes--^--15 minutes--^--20 minutes--^--25 minutes--^--30 minutes--^--35 minutes--^--40 minutes--^--45 minutes";
-            else if (Firmware_type == 4) tmps += "--#--None--^--5 Second--^--10 Second--^--20 Second--^--30 Second--^--45 Second--^--1 minute--^--2 minutes--^--10 minutes--^--15 minutes--^--20 minutes--^--25 minutes--^--30 minutes--^--35 minutes--^--40 minutes--^--45 minutes";
-            else tmps += "--#--No Stand-by Status--^--1 minute--^--2 minutes--^--3 minutes--^--4 minutes--^--5 minutes--^--6 minutes--^--7 minutes--^--8 minutes--^--9 minutes--^--10 minutes";
-            Text2Set(tmps2, tmps);
+            if (Firmware_type == 0) CBtext += "--#--No Stand-by Status--^--1 minute--^--5 minutes--^--10 minutes--^--15 minutes--^--20 minutes--^--25 minutes--^--30 minutes--^--35 minutes--^--40 minutes--^--45 minutes";
+            else if (Firmware_type == 4) CBtext += "--#--None--^--5 Second--^--10 Second--^--20 Second--^--30 Second--^--45 Second--^--1 minute--^--2 minutes--^--10 minutes--^--15 minutes--^--20 minutes--^--25 minutes--^--30 minutes--^--35 minutes--^--40 minutes--^--45 minutes";
+            else CBtext += "--#--No Stand-by Status--^--1 minute--^--2 minutes--^--3 minutes--^--4 minutes--^--5 minutes--^--6 minutes--^--7 minutes--^--8 minutes--^--9 minutes--^--10 minutes";
+            Text2Set(text, CBtext);
         }
         private void textBox05_TextChanged(object sender, EventArgs e)//Model change
         {
-            string tmps = textBox05.Text;
-            ChangeModel(tmps);
+            ChangeModel(textBox05.Text);
         }
         private void Bt_Basic_Click(object sender, EventArgs e)//Tabs change
         {
             Button[] bt = new Button[] { Bt_Basic, Bt_Msg, Bt_Text, Bt_ISP, Bt_aSet, Bt_CMD };
             for (int z = 0; z < bt.Length; z++) if (sender.Equals(bt[z])) { tabControl1.SelectedIndex = z; }
             // The baud selector is usable only on tab 3 and above (ISP, aSet, CMD).
-            Baudselect_CB.Enabled = tabControl1.SelectedIndex < 3 ? false : true;
+            Baudselect_CB.Enabled = tabControl1.SelectedIndex >= 3;
         }
         private void Save_Bt_Click(object sender, EventArgs e)//Save .vfd
         {
@@ -120,17 +119,17 @@ namespace VFD_Setup
         }
         private void Load_Bt_Click(object sender, EventArgs e)//Load .vfd
         {
-            OpenFileDialog sfd = new OpenFileDialog();
-            sfd.Filter = "vfd setting|*.vfd";
-            sfd.Title = "Load a VFD Setting File";
-            sfd.ShowDialog();
-            if (sfd.FileName != "")
+            OpenFileDialog ofd = new OpenFileDialog();
+            ofd.Filter = "vfd setting|*.vfd";
+            ofd.Title = "Load a VFD Setting File";
+            ofd.ShowDialog();
+            if (ofd.FileName != "")
             {
                 // Controls are disabled while loading so their change handlers do not act on
                 // half-loaded values.
                 AllEnabled(false);
                 bDownload = false;
-                if (!Text2Set(File.ReadAllText(sfd.FileName))) MessageBox.Show("File Error\u0001");
+                if (!Text2Set(File.ReadAllText(ofd.FileName))) MessageBox.Show("File Error\u0001");
                 AllEnabled(true);
             }
         }
@@ -270,29 +269,29 @@ namespace VFD_Setup
         {
             // The port entry must contain a space. The text before it is the port name, and
             // without a space Substring throws.
-            string tmps = COMselect_CB.Text.Substring(0, COMselect_CB.Text.IndexOf(' '));
-            string[] u = new string[] { "", "", "", "", "", "" };
+            string sCom = COMselect_CB.Text.Substring(0, COMselect_CB.Text.IndexOf(' '));
+            string[] sASetting = new string[] { "", "", "", "", "", "" };
             TextBox[] tBox = new TextBox[] { textBox01, textBox02, textBox03, textBox04, textBox05, textBox06, textBox07, textBox08 };
-            int u02=Baudselect_CB.SelectedIndex;
-            Firmware_type = ConfigHelper.CKBaud_Firmware(tmps, sADBaudList, ref u02, ref u);
-            Baudselect_CB.SelectedIndex = u02;
+            int iBaud=Baudselect_CB.SelectedIndex;
+            Firmware_type = ConfigHelper.CKBaud_Firmware(sCom, sADBaudList, ref iBaud, ref sASetting);
+            Baudselect_CB.SelectedIndex = iBaud;
             if (bShow)
             {
                 Model_CB.SelectedIndex = 0;
                 // Each box is cleared first so TextChanged fires even when the value is unchanged.
                 // For textBox05 this reruns ChangeModel.
-                for (int i = 0; i < u.Length; i++) { tBox[i].Text = ""; tBox[i].Text = u[i]; }
+                for (int i = 0; i < sASetting.Length; i++) { tBox[i].Text = ""; tBox[i].Text = sASetting[i]; }
             }
-            else tVID = u[0];
-            // A model name containing "LD" in u[3] takes priority. Otherwise only firmware 0 takes
-            // the model from u[4].
-            if (u[3].Contains("LD"))
+            else tVID = sASetting[0];
+            // A model name containing "LD" in sASetting[3] takes priority. Otherwise only firmware 0
+            // takes the model from sASetting[4].
+            if (sASetting[3].Contains("LD"))
             {
-                ChangeModel(u[3]);
+                ChangeModel(sASetting[3]);
             }
             else if (Firmware_type == 0)
             {
-                ChangeModel(u[4]);
+                ChangeModel(sASetting[4]);
             }
             return Firmware_type;
         }
@@ -312,7 +311,7 @@ namespace VFD_Setup
                     if (Model_CB.SelectedItem.ToString() == "LD220" && Firmware_type > 0) codePage = 437;
                     // GetEncoding throws for a code page this system does not provide. The catch
                     // then falls back to 437.
-                    System.Text.Encoding e1 = System.Text.Encoding.GetEncoding(codePage);
+                    Encoding.GetEncoding(codePage);
                 }
                 catch
                 {
@@ -335,7 +334,7 @@ namespace VFD_Setup
                     if (codePage == 0) codePage = ConfigHelper.ToInt(comboBox3.Text);
                     if (codePage == 0) codePage = ConfigHelper.Country2Acp(comboBox3.Text);
                     if (codePage == 0) codePage = 437;
-                    System.Text.Encoding e1 = System.Text.Encoding.GetEncoding(codePage);
+                    Encoding.GetEncoding(codePage);
                 }
                 catch
                 {

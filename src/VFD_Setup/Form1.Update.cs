@@ -377,7 +377,7 @@ namespace VFD_Setup
                 FUprogressBar.Maximum = DownCW_CK.Checked ? defaultLength : 192 * 4 + defaultLength;
                 FUprogressBar.Value = 0;
 
-                byte[] C950cmd = new byte[3] { 0x1C, 0xBD, 0xF1 };
+                byte[] tableCmd = new byte[3] { 0x1C, 0xBD, 0xF1 };
                 byte[] setCMD = new byte[1] { 0xAA };
                 label10.Text = "Status : Connecting";
                 for (int i = 0; i < 5; i++)
@@ -390,31 +390,31 @@ namespace VFD_Setup
                     {
                         case 0:
                             dLength = defaultLength;
-                            C950cmd = new byte[2] { 0x1C, 0xBC };
+                            tableCmd = new byte[2] { 0x1C, 0xBC };
                             sStatus = "(1/5 Codepage)       ";
                             CPbuff = path[i] != "" ? null : Properties.Resources.Codepage_105;
                             break;
                         case 1:
                             dLength = 192;
-                            C950cmd = new byte[3] { 0x1C, 0xBD, 0xF1 };
+                            tableCmd = new byte[3] { 0x1C, 0xBD, 0xF1 };
                             sStatus = "(2/5 Chinese(TC))";
                             CPbuff = path[i] != "" ? null : Properties.Resources.CP950;
                             break;
                         case 2:
                             dLength = 192;
-                            C950cmd = new byte[3] { 0x1C, 0xBD, 0xF2 };
+                            tableCmd = new byte[3] { 0x1C, 0xBD, 0xF2 };
                             sStatus = "(3/5 Chinese(SC))";
                             CPbuff = path[i] != "" ? null : Properties.Resources.CP936;
                             break;
                         case 3:
                             dLength = 192;
-                            C950cmd = new byte[3] { 0x1C, 0xBD, 0xF3 };
+                            tableCmd = new byte[3] { 0x1C, 0xBD, 0xF3 };
                             sStatus = "(4/5 Korean)     ";
                             CPbuff = path[i] != "" ? null : Properties.Resources.CP949;
                             break;
                         case 4:
                             dLength = 192;
-                            C950cmd = new byte[3] { 0x1C, 0xBD, 0xF4 };
+                            tableCmd = new byte[3] { 0x1C, 0xBD, 0xF4 };
                             sStatus = "(5/5 Japanese)   ";
                             CPbuff = path[i] != "" ? null : Properties.Resources.CP932;
                             break;
@@ -434,7 +434,7 @@ namespace VFD_Setup
                     // command on a reopened port.
                     if (Firmware_type == 0)
                     {
-                        CPcom.SendData(C950cmd, false);
+                        CPcom.SendData(tableCmd, false);
                         CPcom.Close();
                         System.Threading.Thread.Sleep(500);
                         CPcom.Open(ConfigHelper.ToInt(com), 115200);
@@ -454,7 +454,7 @@ namespace VFD_Setup
                         CPcom.Close();
                         System.Threading.Thread.Sleep(150);
                         CPcom.Open();
-                        CPcom.SendData(C950cmd, false);
+                        CPcom.SendData(tableCmd, false);
                     }
                     // Waits up to 5 s for the device to signal it is ready for the first block.
                     if (CPcom.ReadByte(1, 5000)[0] != 0xAA)
@@ -508,17 +508,17 @@ namespace VFD_Setup
             CSerial FONTcom = new CSerial();
             FUprogressBar.Value = 0;
             // 0x2000 blocks of 256 bytes, so the font image must be at least 2 MiB.
-            FUprogressBar.Maximum = 0x2000 * 1;
+            FUprogressBar.Maximum = 0x2000;
             try
             {
                 label10.Text = "Status : Connecting";
                 Application.DoEvents();
-                // Reads the device settings first, which fills textBox06 with the value used as
-                // CheckSum below.
+                // Reads the device settings first, which fills textBox06 with the firmware version
+                // used below.
                 GetError = true; Get_Bt_Click(null, null);
                 AllEnabled(false);
                 double progressPercent = 0;
-                int CheckSum = ConfigHelper.ToInt(textBox06.Text);
+                int iFirmware = ConfigHelper.ToInt(textBox06.Text);
                 if (Directory.Exists(Application.StartupPath + "\\Font") ||
                     Directory.GetFiles(Application.StartupPath, "*.LM9IMG").Length > 0 ||
                     Directory.GetFiles(Application.StartupPath, "*.unic").Length > 0)
@@ -556,7 +556,7 @@ namespace VFD_Setup
                 // Type 0 devices, and those whose value is over 130000 or exactly 657300, switch
                 // to 115200 and need an extra 0xAA handshake. That handshake waits up to 40 s for
                 // the erase.
-                if (Firmware_type == 0 || CheckSum > 1300 * 100 || CheckSum == 657300)
+                if (Firmware_type == 0 || iFirmware > 1300 * 100 || iFirmware == 657300)
                 {
                     FONTcom.Close();
                     System.Threading.Thread.Sleep(300);
@@ -605,11 +605,10 @@ namespace VFD_Setup
             byte[] ISP_Info_Sector = new byte[3] { 0x00, 0x09, 0x06 };
             //Reset
             byte[] Reset_Device_Command = new byte[3] { 0x01, 0x0A, 0x07 };
-            byte[] Update = new byte[3] { 0x05, 0x55, 0xAA };
             string com;
             byte[] T_buf;
             byte[] T_buf_tmp;
-            byte[] reqAckByte;
+            byte[] lastBytes;
             int st;
             try
             {
@@ -666,10 +665,10 @@ namespace VFD_Setup
                 }
                 // The 8 bytes just below 0x1C04 go last, in descending address order (0x1C03 down
                 // to 0x1BFC).
-                reqAckByte = new byte[8];
+                lastBytes = new byte[8];
                 for (st = 0; st < 8; st++)
-                    reqAckByte[st] = Bin[0x1C04 - 1 - st];
-                ldCOM.SendData(reqAckByte, false);
+                    lastBytes[st] = Bin[0x1C04 - 1 - st];
+                ldCOM.SendData(lastBytes, false);
                 return true;
             }
             catch
@@ -695,8 +694,8 @@ namespace VFD_Setup
             CSerial ldCOM = new CSerial();
             byte[] ISP_CMD = new byte[12] { 0x1B, 0xEF, 0x4C, 0x41, 0x42, 0x41, 0x55, 0x4C,
                                                     0x41, 0x42, 0x41, 0x55 };
-            byte[] Platform = new byte[3] { 0x00, 0x09, 0x06 };
-            byte[] i_Native = new byte[3] { 0x01, 0x0A, 0x07 };
+            byte[] ISP_Info_Sector = new byte[3] { 0x00, 0x09, 0x06 };
+            byte[] Reset_Device_Command = new byte[3] { 0x01, 0x0A, 0x07 };
             byte[] Update = new byte[3] { 0x05, 0x55, 0xAA };
             string com;
             int st;
@@ -710,14 +709,13 @@ namespace VFD_Setup
                 Application.DoEvents();
                 Thread.Sleep(500);
                 st = 0;
-                st = 0;
                 // The whole boot loader is sent again until every word is acknowledged, up to 100
                 // attempts. Any attempt that fails its handshake also counts.
                 while (st < 100)
                 {
-                    if (ldCOM.Check_return(Platform, 0xAA, 1) &&
+                    if (ldCOM.Check_return(ISP_Info_Sector, 0xAA, 1) &&
                         ldCOM.ReadByte(1, 10000)[0] == 0xAA &&
-                        ldCOM.Check_return(i_Native, 0xAA, 1))
+                        ldCOM.Check_return(Reset_Device_Command, 0xAA, 1))
                     {
                         //update firmware......
                         byte[] Bin = Properties.Resources.LD960_BootLoader_103;
@@ -775,8 +773,8 @@ namespace VFD_Setup
                                                     0x41, 0x42, 0x41, 0x55 };
             string com;
             byte[] T_buf;
-            int Q, i;
-            int Max1, Min1, progressSkip, progressMax;
+            int RDcount, i;
+            int pos, code, block, barmax;
             try
             {
                 com = COMselect_CB.Text.Substring(0, COMselect_CB.Text.IndexOf(' '));
@@ -812,46 +810,46 @@ namespace VFD_Setup
                 bISPJump = true;
                 // 240 blocks are sent from 0xFF00 down in 0x100 steps, so the last address is
                 // 0xFF00-239*0x100 = 0x1000.
-                Max1 = 0xFF00; Min1 = 0x01;
-                Q = 0; progressSkip = 0;
+                pos = 0xFF00; code = 0x01;
+                RDcount = 0;
                 FUprogressBar.Maximum = 240;
-                FUprogressBar.Value = FUprogressBar.Minimum = progressSkip = 0;
-                progressMax = FUprogressBar.Maximum - FUprogressBar.Minimum;
-                for (progressSkip = 0; progressSkip < FUprogressBar.Maximum; progressSkip++,
-                                    Max1 = Max1 - 0x100)
+                FUprogressBar.Value = FUprogressBar.Minimum = 0;
+                barmax = FUprogressBar.Maximum - FUprogressBar.Minimum;
+                for (block = 0; block < FUprogressBar.Maximum; block++,
+                                    pos = pos - 0x100)
                 {
                     // In RD mode the first three blocks are checked. An all-zero block is not
                     // sent, and it is taken out of the progress range so the percentage still ends
                     // at 100.
-                    if (RDmode && Q < 3)
+                    if (RDmode && RDcount < 3)
                     {
-                        Min1 = 0;
+                        code = 0;
                         for (i = 0; i < 256; i++)
                         {
-                            T_buf[i + 6] = Bin[Max1 + i];
+                            T_buf[i + 6] = Bin[pos + i];
                             if (T_buf[i + 6] != 0)
-                                Min1 = 1;
+                                code = 1;
                         }
                     }
                     else
                     {
-                        Q++;
+                        RDcount++;
                         for (i = 0; i < 256; i++)
-                            T_buf[i + 6] = Bin[Max1 + i];
+                            T_buf[i + 6] = Bin[pos + i];
                     }
                     FUprogressBar.Value += 1;
-                    if (Min1 == 0)
+                    if (code == 0)
                     {
-                        Min1 = 1;
-                        progressMax--;
+                        code = 1;
+                        barmax--;
                         FUprogressBar.Minimum += 1;
                         Application.DoEvents();
                     }
                     else
                     {
                         T_buf[3] = 0;
-                        T_buf[4] = (byte)(Max1 >> 8);
-                        T_buf[5] = (byte)(Max1 & 0xFF);
+                        T_buf[4] = (byte)(pos >> 8);
+                        T_buf[5] = (byte)(pos & 0xFF);
                         // Each block gets three tries before the update fails.
                         for (int sd = 0; sd < 3; sd++)
                         {
@@ -864,7 +862,7 @@ namespace VFD_Setup
                         }
                     }
                     label10.Text = "Status :Update  " + (((FUprogressBar.Value - FUprogressBar.Minimum) *
-                    100) / progressMax).ToString() + "%" + sStatus;
+                    100) / barmax).ToString() + "%" + sStatus;
                     Application.DoEvents();
                 }
                 Thread.Sleep(10);
@@ -886,9 +884,9 @@ namespace VFD_Setup
             // into the loader (3 s wait).
             byte[] updCMD = new byte[17] { 0x1B, 0xCC, 0xDD, 0x4C, 0x41, 0x42, 0x41, 0x55, 0x4C, 0x41,
             0x42, 0x41, 0x55, 0x01 , 0x01 , 0x01 , 0x01 };
-            byte[] CMD = new byte[1];
-            byte[] AA = new byte[2] { 0x55, 0xAA };
-            byte[] BB = new byte[3] { 0x00, 0x55, 0xAA };
+            byte[] reply = new byte[1];
+            byte[] probe = new byte[2] { 0x55, 0xAA };
+            byte[] erase = new byte[3] { 0x00, 0x55, 0xAA };
             // Frame layout: 5 header bytes, 512 data bytes, then the 55 AA trailer.
             byte[] send_buf = new byte[519];
             send_buf[0] = 1;
@@ -907,9 +905,9 @@ namespace VFD_Setup
                 if (!ldCOM.Open(ConfigHelper.ToInt(com), 19200)) return false;
                 // A 0x55 reply at 19200 means the loader is already running, and the switch
                 // command is skipped.
-                ldCOM.SendData(AA, false);
-                ldCOM.ReadData(ref CMD, 1, 500);
-                if (CMD[0] != 0x55)
+                ldCOM.SendData(probe, false);
+                ldCOM.ReadData(ref reply, 1, 500);
+                if (reply[0] != 0x55)
                 {
                     ldCOM.Close();
                     if (!ldCOM.Open(0, ConfigHelper.ToInt(Baudselect_CB.Text))) return false;
@@ -924,63 +922,63 @@ namespace VFD_Setup
                     ldCOM.ClearComPortBuff();
                 }
                 label10.Text = "Status : Erasing";
-                CMD[0] = 0x55;
+                reply[0] = 0x55;
                 // At most two erase requests, each waiting up to 5 s for the first byte.
                 for (int i = 0; i < 2; i++)
                 {
-                    if (CMD[0] == 0x55)
+                    if (reply[0] == 0x55)
                     {
-                        ldCOM.SendData(BB, false);
+                        ldCOM.SendData(erase, false);
                         ldCOM.CheckComPortBuffSize(1, 5000);
-                        ldCOM.ReadData(ref CMD, 1, 500);
+                        ldCOM.ReadData(ref reply, 1, 500);
                     }
-                    else if (CMD[0] == 0xAA)
+                    else if (reply[0] == 0xAA)
                     {
                         break;
                     }
                 }
-                if (CMD[0] != 0xAA)
+                if (reply[0] != 0xAA)
                 {
                     return false;
                 }
                 bISPJump = true;
-                int Max = 64000, Min = 1, Q = 0, skip = 0;
+                int pos = 64000, code = 1, RDcount = 0, barmax = 0;
                 // Pre-raised by 2 because each block lowers bytes 1 and 3 by 2 before sending. The
                 // first block then carries 250/251, which is 64000/256 and the next page, and
                 // block k carries 250-2k.
                 send_buf[1] += 2; send_buf[3] += 2;
                 FUprogressBar.Maximum = 126;
                 FUprogressBar.Value = FUprogressBar.Minimum = 0;
-                skip = FUprogressBar.Maximum - FUprogressBar.Minimum;
+                barmax = FUprogressBar.Maximum - FUprogressBar.Minimum;
                 // 126 blocks from address 64000 down in 512-byte steps. The last one is at
                 // 64000-125*512 = 0, so Bin must be at least 64512 bytes.
-                for (int k = 0; k < FUprogressBar.Maximum; k++, Max = Max - 0x200)
+                for (int k = 0; k < FUprogressBar.Maximum; k++, pos = pos - 0x200)
                 {
                     // Same zero-block skip as the LD960 method, applied to the first three blocks
                     // in RD mode.
-                    if (RDmode && Q < 3)
+                    if (RDmode && RDcount < 3)
                     {
-                        Min = 0;
+                        code = 0;
                         for (int i = 0; i < 512; i++)
                         {
-                            send_buf[i + 5] = Bin[Max + i];
+                            send_buf[i + 5] = Bin[pos + i];
                             if (send_buf[i + 5] != 0)
-                                Min = 1;
+                                code = 1;
                         }
                     }
                     else
                     {
-                        Q++;
+                        RDcount++;
                         for (int i = 0; i < 512; i++)
-                            send_buf[i + 5] = Bin[Max + i];
+                            send_buf[i + 5] = Bin[pos + i];
                     }
                     FUprogressBar.Value += 1;
                     send_buf[1] -= 2;
                     send_buf[3] -= 2;
-                    if (Min == 0)
+                    if (code == 0)
                     {
-                        Min = 1;
-                        skip--;
+                        code = 1;
+                        barmax--;
                         FUprogressBar.Minimum += 1;
                         Application.DoEvents();
                     }
@@ -989,7 +987,7 @@ namespace VFD_Setup
                         return false;
                     }
                     label10.Text = "Status :Update  " + (((FUprogressBar.Value - FUprogressBar.Minimum) *
-                    100) / skip).ToString() + "%";
+                    100) / barmax).ToString() + "%";
                     Application.DoEvents();
                 }
                 return true;

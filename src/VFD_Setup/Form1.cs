@@ -254,7 +254,7 @@ namespace VFD_Setup
                         comboBox3.Items.Clear();
                         IO.SendData(CMD.Ask_Codepage);
 
-                        Boolean Not_FW_CRLF = true;//是否不是新ROM
+                        Boolean Not_FW_CRLF = true;// whether the device is not a new ROM
                         Byte c = 0;
                         String id = "";
 
@@ -343,7 +343,7 @@ namespace VFD_Setup
 
                         sCodePageList = null;
                         iCodePageList = null;
-                        string[] Split_CR = new string[] { "," };
+                        string[] Split_Comma = new string[] { "," };
                         var id_temp = id.Replace(",", "").ToByteArray();
                         iCodePageList = new int[id_temp.Length];
                         // This line needs at least one id. An empty reply leaves id_temp empty,
@@ -352,7 +352,7 @@ namespace VFD_Setup
                         // A zero id means "use the position". For example, ids 05,00,07 give
                         // 5,1,7. Entry 0 keeps its raw id, even if that is zero.
                         for (int i = 1; i < id_temp.Length; i++) iCodePageList[i] = (id_temp[i] == 0) ? i : id_temp[i];
-                        sCodePageList = name.Replace(" ", "").Split(Split_CR, StringSplitOptions.RemoveEmptyEntries);
+                        sCodePageList = name.Replace(" ", "").Split(Split_Comma, StringSplitOptions.RemoveEmptyEntries);
                         comboBox4.Items.Clear();
                         comboBox4.Items.AddRange(sCodePageList);
                     }
@@ -390,12 +390,12 @@ namespace VFD_Setup
                         // Skipping 68 hex characters skips the first 34 bytes of the block, so the
                         // message text starts at byte 34.
                         string temp = BitConverter.ToString(receiveByte).Replace("-", "").Substring(68);
-                        int i2 = textBox06.Text.ToInt();
+                        int iFirmware = textBox06.Text.ToInt();
                         MsgL1_01.Text = temp.Substring(0, 80);
                         // This value in textBox06 selects a layout with two extra hex characters
                         // between the lines, so line 2 is read four characters further on. The
                         // write path adds "0000" at the same spot for the same value.
-                        if (i2 == 657300)
+                        if (iFirmware == 657300)
                             MsgL2_01.Text = temp.Substring(84, 80);
                         else
                             MsgL2_01.Text = temp.Substring(80, 80);
@@ -529,7 +529,7 @@ namespace VFD_Setup
             ComboBox[] settingCB = new ComboBox[] { comboBox1, comboBox2, comboBox3, comboBox4, comboBox5 };
 
             CSerial IO = new CSerial();
-            bool SuccessLogEvent = true;
+            bool bSuccess = true;
 
             try
             {
@@ -539,7 +539,7 @@ namespace VFD_Setup
                 if (CKBaud_Firmware(false) == -1)
                 {
                     MessageBox.Show("Com port Error\u0001\r\nPlease try again\u0001");
-                    SuccessLogEvent = false;
+                    bSuccess = false;
                     return;
                 }
 
@@ -643,7 +643,7 @@ namespace VFD_Setup
                             // scroll and 3 means neither.
                             int checkbox = Scroll_CK1.Checked ? (Scroll_CK2.Checked ? 0 : 2) : (Scroll_CK2.Checked ? 1 : 3);
                             int codepage = (Firmware_type == 2) ? comboBox4.SelectedIndex : comboBox3.SelectedIndex;
-                            var CMD = String.Format("AA{0:X2}{1:X2}{2:X2}{3:X2}00{4:X2}",
+                            var block = String.Format("AA{0:X2}{1:X2}{2:X2}{3:X2}00{4:X2}",
                                                         comboBox6.SelectedIndex, comboBox1.SelectedIndex, checkbox, codepage, comboBox5.SelectedIndex);
 
                             String mss = "";
@@ -652,12 +652,12 @@ namespace VFD_Setup
                             for (int i = 0; i < MsgL1.Length; i++) mss += MsgL1[i].Text.PadRight(iMsgL, '0');
                             for (int i = 0; i < MsgL2.Length; i++) mss2 += MsgL2[i].Text.PadRight(iMsgL, '0');
 
-                            CMD = CMD + mss + mss2 + ((otherSet == "") ? "".PadRight(120, '0') : otherSet);
+                            block = block + mss + mss2 + ((otherSet == "") ? "".PadRight(120, '0') : otherSet);
 
                             // The whole settings block is sent as one frame, padded to 254 hex
                             // characters, which is 127 bytes. That matches the 127 bytes read
                             // back.
-                            IO.SendData(CMD.PadRight(254, '0').ToByteArray());
+                            IO.SendData(block.PadRight(254, '0').ToByteArray());
 
                             // The device gets time to store the block before the port is closed.
                             // Model index 4 gets longer.
@@ -684,9 +684,9 @@ namespace VFD_Setup
                             
                             // Baud, command mode and standby are encoded as offsets from 0x33 and
                             // 0x30, matching how the read path decodes them.
-                            string temp1 = string.Format("{0:X2}303000{1:X2}{2:X2}{3:X2}", 0x33 + comboBox1.SelectedIndex, cp_index,0x30 + comboBox5.SelectedIndex, 0x30 + comboBox6.SelectedIndex);
+                            string block = string.Format("{0:X2}303000{1:X2}{2:X2}{3:X2}", 0x33 + comboBox1.SelectedIndex, cp_index,0x30 + comboBox5.SelectedIndex, 0x30 + comboBox6.SelectedIndex);
 
-                            temp1 = temp1 + "30303030303030303030303030303030";
+                            block = block + "30303030303030303030303030303030";
 
 
                             String mss = "";
@@ -696,13 +696,13 @@ namespace VFD_Setup
                             for (int i = 0; i < MsgL1.Length; i++) mss += MsgL1[i].Text.PadRight(iMsgL, '0');
                             for (int i = 0; i < MsgL1.Length; i++) mss2 += MsgL2[i].Text.PadRight(iMsgL, '0');
 
-                            int i2 = textBox06.Text.ToInt();
-                            if (i2 == 657300)
-                                temp1 = temp1 + mss + "0000" + mss2 + "00".PadRight(286, '0');
+                            int iFirmware = textBox06.Text.ToInt();
+                            if (iFirmware == 657300)
+                                block = block + mss + "0000" + mss2 + "00".PadRight(286, '0');
                             else
-                                temp1 = temp1 + mss + mss2 + "00";
+                                block = block + mss + mss2 + "00";
 
-                            IO.SendData(temp1.ToByteArray());
+                            IO.SendData(block.ToByteArray());
                             IO.SendData(CMD.LockSetting_LCM);
                         }
                         break;
@@ -722,7 +722,7 @@ namespace VFD_Setup
                             var cp_index_LD = comboBox4.SelectedIndex;
                             
 
-                            string CMD = String.Format("00{0:X2}{1:X2}{2:X2}00{3:X2}{4:X2}{5:X2}",
+                            string block = String.Format("00{0:X2}{1:X2}{2:X2}00{3:X2}{4:X2}{5:X2}",
                                                         comboBox1.SelectedIndex, tempInvert, cp_index_LD,
                                                         comboBox5.SelectedIndex, comboBox6.SelectedIndex, comboBox2.SelectedIndex);
 
@@ -733,9 +733,9 @@ namespace VFD_Setup
 
                             // 56 zero hex characters fill bytes 9 to 36, so the text starts at
                             // byte 37, as in the read path.
-                            CMD = CMD + "0".PadRight(56, '0') + mss + mss2;
+                            block = block + "0".PadRight(56, '0') + mss + mss2;
 
-                            IO.SendData(CMD.ToByteArray());
+                            IO.SendData(block.ToByteArray());
 
                             if (IO.ReadByte(1, 500)[0] != 0xAA) throw new Exception("Error");
                             IO.SendData("11223355".ToByteArray());
@@ -748,14 +748,14 @@ namespace VFD_Setup
             catch
             {
                 MessageBox.Show("Download Error\u0001");
-                SuccessLogEvent = false;
+                bSuccess = false;
             }
             finally
             {
                 IO.Close();
                 AllEnabled(true);
                 // Only firmware type 0 applies settings without a restart.
-                if (SuccessLogEvent) MessageBox.Show((Firmware_type == 0) ? "Download Success!" : "Download Success!\nPlease Restart");
+                if (bSuccess) MessageBox.Show((Firmware_type == 0) ? "Download Success!" : "Download Success!\nPlease Restart");
             }
 
             #endregion
@@ -768,11 +768,11 @@ namespace VFD_Setup
         /// entry, or null if the port is closed or nothing came back. The entry whose value equals
         /// the reply's first byte is selected.
         /// </summary>
-        int[] CBsetting(CSerial serial, Byte[] CMD, ComboBox CB, Byte stop = 0, string spr = "\r\n")
+        int[] CBsetting(CSerial serial, Byte[] cmd, ComboBox CB, Byte stop = 0, string spr = "\r\n")
         {
             if (!serial.IsOpen) return null;
 
-            serial.SendData(CMD);
+            serial.SendData(cmd);
             Byte[] settingNum = serial.TransferComplete(stop);
             // Reaching past this line requires at least one byte. Later lines index settingNum[1]
             // when there is more than one entry.
@@ -791,26 +791,21 @@ namespace VFD_Setup
             CB.Items.AddRange(_text);
             // Byte 3 of the query command says which list this is, so the matching string array is
             // updated.
-            switch (CMD[3])
+            switch (cmd[3])
             {
                 case 0x1:
-                    sBaudRateList = null;
                     sBaudRateList = _text;
                     break;
                 case 0x2:
-                    sScreenModeList = null;
                     sScreenModeList = _text;
                     break;
                 case 0x3:
-                    sInterCharList = null;
                     sInterCharList = _text;
                     break;
                 case 0x4:
-                    sCodePageList = null;
                     sCodePageList = _text;
                     break;
                 case 0x5:
-                    sCommandModeList = null;
                     sCommandModeList = _text;
                     break;
             }
@@ -822,7 +817,7 @@ namespace VFD_Setup
             var CR = settingNum[0];
             for (int i = 0, j = 1; i < settingNum.Length && j < setValue.Length; i++)
             {
-                if (i != 0 && settingNum[i] == 0x0A) setValue[j++] = settingNum[++i];//( 範例 : 12\r\n13 )
+                if (i != 0 && settingNum[i] == 0x0A) setValue[j++] = settingNum[++i];// (for example: 12\r\n13)
             }
 
             for (int i = 0; i < setValue.Length; i++) if (setValue[i] == CR) 
