@@ -197,9 +197,8 @@ namespace VFD_Setup
         /******************************************/
         static public string CheckCountry(int CP)
         {
-            int iCP = CP;
 
-            switch (iCP)
+            switch (CP)
             {
                 case 437:
                     return "US English";
@@ -662,40 +661,39 @@ namespace VFD_Setup
             return PropIndex.ToString();
         }
 
-        static public bool UpdateLCM960(byte[] Bin, CSerial serial, int iPort, int iBaud, ref int Doing)
+        static public bool UpdateLCM960(byte[] Bin, CSerial serial, int iPort, int iBaud, ref int iProgress)
         {
-            byte[] Check = { 0x02, 0x55, 0xAA };
+            byte[] GetVer = { 0x02, 0x55, 0xAA };
 
-            byte[] respond = { 0x00, 0x55, 0xAA };
-            byte[] IG1 = { 0x05, 0x55, 0xAA };
-            byte[] IG2 = { 0x1D, 0x49, 0x80, 0x4C, 0x41, 0x42, 0x41, 0x55, 0x4C, 0x41, 0x42, 0x41, 0x55 };
-            byte[] Buff = new byte[1];
+            byte[] Erase = { 0x00, 0x55, 0xAA };
+            byte[] End = { 0x05, 0x55, 0xAA };
+            byte[] ChangeBaudRate = { 0x1D, 0x49, 0x80, 0x4C, 0x41, 0x42, 0x41, 0x55, 0x4C, 0x41, 0x42, 0x41, 0x55 };
             try
             {
-                Doing = -2;
+                iProgress = -2;
                 bool Result = true;
                 if (!serial.Open(iPort, 115200)) return false;
                 serial.ClearComPortBuff();
 
-                if (!serial.Check_return(Check, 0xAA, 1))
+                if (!serial.Check_return(GetVer, 0xAA, 1))
                 {
                     serial.Close();
                     serial.Open(iPort, iBaud);
                     serial.SendData(ToByteArray("00000000"), false); //reset univelsal port
                     serial.ClearComPortBuff();
-                    if ((Result = serial.Check_return(IG2, 0xAA, 1)) == true)
+                    if ((Result = serial.Check_return(ChangeBaudRate, 0xAA, 1)) == true)
                     {
                         serial.Close();
                         serial.Open(iPort, 115200);
 
                         System.Threading.Thread.Sleep(2000);
 
-                        Result = serial.Check_return(Check, 0xAA, 1);
+                        Result = serial.Check_return(GetVer, 0xAA, 1);
                     }
                 }
 
-                Doing = -1;
-                Result = Result && serial.Check_return(respond, 0xAA, 5);
+                iProgress = -1;
+                Result = Result && serial.Check_return(Erase, 0xAA, 5);
                 if (!Result) return false;
 
                 byte[] Temp = new byte[262];
@@ -719,45 +717,44 @@ namespace VFD_Setup
                         else if (L == 2)
                             return false;
                     }
-                    Doing = (I * 100 / 1984);
+                    iProgress = (I * 100 / 1984);
                     System.Windows.Forms.Application.DoEvents();
                 }
 
-                return serial.Check_return(IG1, 0xAA, 1);
+                return serial.Check_return(End, 0xAA, 1);
             }
             finally
             {
                 serial.Close();
-                Doing = 0;
+                iProgress = 0;
 
             }
         }
 
-        static public bool UpdateLD960(byte[] Bin, CSerial serial, int iPort, int iBaud, ref int Doing)
+        static public bool UpdateLD960(byte[] Bin, CSerial serial, int iPort, int iBaud, ref int iProgress)
         {
-            byte[] Check = { 0x00, 0x55, 0xAA };
+            byte[] Erase = { 0x00, 0x55, 0xAA };
 
-            byte[] respond = { 0x02, 0x55, 0xAA };
-            byte[] IG1 = { 0x05, 0x55, 0xAA };
-            byte[] IG2 = { 0x1B, 0xEA, 0x4C, 0x41, 0x42, 0x41, 0x55, 0x4C, 0x41, 0x42, 0x41, 0x55 };
-            byte[] Buff = new byte[1];
+            byte[] GetVer = { 0x02, 0x55, 0xAA };
+            byte[] End = { 0x05, 0x55, 0xAA };
+            byte[] UartISP = { 0x1B, 0xEA, 0x4C, 0x41, 0x42, 0x41, 0x55, 0x4C, 0x41, 0x42, 0x41, 0x55 };
 
             try
             {
-                Doing = -2;
+                iProgress = -2;
                 bool Result = true;
                 if (!serial.Open(iPort, iBaud)) return false;
                 serial.ClearComPortBuff();
 
-                if (!serial.Check_return(respond, 0xAA, 1))
+                if (!serial.Check_return(GetVer, 0xAA, 1))
                 {
-                    serial.SendData(IG2, false);
+                    serial.SendData(UartISP, false);
                     System.Threading.Thread.Sleep(1000);
-                    Result = serial.Check_return(respond, 0xAA, 1);
+                    Result = serial.Check_return(GetVer, 0xAA, 1);
                 }
 
-                Doing = -1;
-                Result = Result && serial.Check_return(Check, 0xAA, 1);
+                iProgress = -1;
+                Result = Result && serial.Check_return(Erase, 0xAA, 1);
                 if (!Result) return false;
 
                 byte[] Temp = new byte[262];
@@ -781,29 +778,29 @@ namespace VFD_Setup
                         else if (L == 2)
                             return false;
                     }
-                    Doing = (I * 100 / 240);
+                    iProgress = (I * 100 / 240);
                     System.Windows.Forms.Application.DoEvents();
 
                 }
 
-                return serial.Check_return(IG1, 0xAA, 1);
+                return serial.Check_return(End, 0xAA, 1);
             }
             finally
             {
                 serial.Close();
-                Doing = 0;
+                iProgress = 0;
             }
         }
 
-        static public bool UpdateLD220(byte[] Bin, CSerial serial, int iPort, int iBaud, ref int Doing)
+        static public bool UpdateLD220(byte[] Bin, CSerial serial, int iPort, int iBaud, ref int iProgress)
         {
-            byte[] CheckNeed = { 0x1B, 0xCC, 0xDD, 0x4C, 0x41, 0x42, 0x41, 0x55, 0x4C, 0x41, 0x42, 0x41, 0x55, 0x05, 0x06, 0x07, 0x08 };
+            byte[] EnterLoader = { 0x1B, 0xCC, 0xDD, 0x4C, 0x41, 0x42, 0x41, 0x55, 0x4C, 0x41, 0x42, 0x41, 0x55, 0x05, 0x06, 0x07, 0x08 };
 
             byte[] Buff = new byte[1];
 
             try
             {
-                Doing = -2;
+                iProgress = -2;
                 if (!serial.Open(iPort, 19200)) return false;
 
                 serial.SendData((new byte[] { 0x55, 0xAA }), false);
@@ -812,7 +809,7 @@ namespace VFD_Setup
                 {
                     serial.Close();
                     if (!serial.Open(iPort, iBaud)) return false;
-                    if (!serial.Check_return(CheckNeed, 0x09, 1)) return false;
+                    if (!serial.Check_return(EnterLoader, 0x09, 1)) return false;
 
                     serial.SendData(ToByteArray("AA"), false); //reset univelsal port
                     serial.Close();
@@ -822,7 +819,7 @@ namespace VFD_Setup
                     serial.ClearComPortBuff();
                 }
 
-                Doing = -1;
+                iProgress = -1;
                 Buff[0] = 0x55;
                 for (int I = 0; I < 2; I++)
                     if (Buff[0] == 0x55)
@@ -836,7 +833,7 @@ namespace VFD_Setup
 
                 if (Buff[0] != 0xAA) return false;
 
-                //换固件
+                //write the new firmware
                 int D = 64000;
                 byte[] Temp = new byte[519];
                 Temp[0] = 0x01;
@@ -858,7 +855,7 @@ namespace VFD_Setup
                         Temp[1] -= 2;
                         Temp[3] -= 2;
                     }
-                    Doing = (int)((I * 100) / 125);
+                    iProgress = I * 100 / 125;
                     System.Windows.Forms.Application.DoEvents();
                 }
                 return true;
@@ -866,7 +863,7 @@ namespace VFD_Setup
             finally
             {
                 serial.Close();
-                Doing = 0;
+                iProgress = 0;
             }
         }
 

@@ -287,9 +287,8 @@ namespace VFD_Setup
         /// </summary>
         public static string GetPortID(string Port)
         {
-            // Appending ')' (code 41) makes "COM1" match only names ending in "COM1)", not
-            // "COM10)".
-            Port = Port + (char)41;
+            // Appending ')' makes "COM1" match only names ending in "COM1)", not "COM10)".
+            Port = Port + ')';
 
             try
             {
