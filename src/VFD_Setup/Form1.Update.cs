@@ -553,9 +553,9 @@ namespace VFD_Setup
                 System.Threading.Thread.Sleep(1000);
                 FONTcom.SendData(CMD.DownloadFont_LCM, false);
                 label10.Text = "Status : Erasing";
-                // Type 0 devices, and those whose value is over 130000 or exactly 657300, switch
-                // to 115200 and need an extra 0xAA handshake. That handshake waits up to 40 s for
-                // the erase.
+                // Type 0 devices, and those whose firmware version is over 130000 or exactly
+                // 657300, switch to 115200 and need an extra 0xAA handshake. That handshake waits
+                // up to 40 s for the erase.
                 if (Firmware_type == 0 || iFirmware > 1300 * 100 || iFirmware == 657300)
                 {
                     FONTcom.Close();
